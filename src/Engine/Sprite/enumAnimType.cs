@@ -1,0 +1,8 @@
+#if MONO
+using Microsoft.Xna.Framework;
+#endif
+
+namespace Engine.Sprite
+{
+    public enum enumAnimType { atLeftToRight, atRightToLeft, atTopToBottom, atBottomToTop, atZoomIn, atZoomOut }
+}
