@@ -2,17 +2,12 @@ using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Engine.Objects.Player;
 using Microsoft.Xna.Framework.Input.Touch;
-using Engine.Objects.MapBlocks;
-using Engine.Sprite.Enums;
-using Engine.Helpers;
 using Engine.Sprite;
-using Microsoft.Xna.Framework.Storage;
 
 
 namespace Engine

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Android.App;
-using Android.Content;
-using Android.Media;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Engine.Sprite;

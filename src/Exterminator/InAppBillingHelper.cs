@@ -1,17 +1,14 @@
 using Android.App;
 using Android.OS;
-using Android.Util;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.InAppBilling;
 using Xamarin.InAppBilling.Utilities;
 using Engine;
-using Finisher.Graphics;
 using Microsoft.Xna.Framework;
 using Engine.Window;
 using Scenes.Shop;
-using Scenes.Modals;
 
 namespace Exterminator
 {
@@ -21,7 +18,7 @@ namespace Exterminator
         public IList<Product> _products = null;
         private IList<Purchase> purchases = null;
         private GameEngine theGame;
-        private Activity _activity;
+        private Android.App.Activity _activity;
 
         public InAppBillingHelper(Android.App.Activity activity, GameEngine pTheGame)
         {

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Engine;
 using Engine.Objects;
 
-using Engine.Objects.Grouped;
 using Engine.Objects.Player;
 
 namespace Scenes

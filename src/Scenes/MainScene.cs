@@ -7,7 +7,6 @@ namespace Scenes
     using System;
     using System.Collections.Generic;
     using Engine;
-    using Engine.Controller;
     using Engine.Sprite;
     using Engine.UI;
     using Engine.Window;

@@ -12,7 +12,6 @@ namespace Scenes
     using Engine.Window;
     using System.Collections.Generic;
     using Exterminator;
-    using Engine.Controller;
 
     /// <summary>
     /// Settings overlay. Sound, music and language are edited in local copies and only written to

@@ -25,18 +25,17 @@ namespace Scenes
 
         private bool isstagelocked;
 
-        private List<Texture2D> texture_stages;
+        // Field initializers, so that they are set before the base constructor runs LoadContent.
+        private List<Texture2D> texture_stages = new List<Texture2D>();
 
-        private List<string> stageCodes;
+        // The order of these codes is the stage index used everywhere here: texture_stages,
+        // the STAGENAMES column and the "previous stage" lock rule.
+        private List<string> stageCodes = new List<string> { "A", "B", "C", "D", "E" };
 
         private int passedlevel;
 
         public StageScene(GameEngine pTheGame, IServiceProvider pTheServiceProvider) : base(pTheGame, pTheServiceProvider)
         {
-            this.texture_stages = new List<Texture2D>();
-            // The order of these codes is the stage index used everywhere here: texture_stages,
-            // the STAGENAMES column and the "previous stage" lock rule.
-            this.stageCodes = new List<string> { "A", "B", "C", "D", "E" };
         }
 
         public override void LoadContent()

@@ -8,7 +8,6 @@ using Engine.Helper;
 using Engine.Sprite;
 using Engine.UI;
 using Engine.Window;
-using Engine.PlayService;
 using Microsoft.Xna.Framework.Input.Touch;
 using System.Collections.Generic;
 #pragma warning disable 618

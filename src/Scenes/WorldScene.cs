@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -15,22 +14,16 @@ using Engine.Objects.Player;
 using Engine.Objects.Enemies;
 using Engine.Sprite;
 using Sprite.Enemies;
-using Engine.Device;
-using Engine.Effect;
 using Engine.UI;
 using Scenes.Windows;
 using X2DPE;
 using FarseerPhysics;
 using  FarseerPhysics.Factories;
-using FarseerPhysics.Collision.Shapes;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Collision;
-using FarseerPhysics.Controllers;
-using FarseerPhysics.Diagnostics;
-using FarseerPhysics.DebugViews;
 using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics.Common;
 using System.IO;
+using Plane = Engine.Objects.Enemies.Plane;
 
 namespace Scenes
 {

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Engine.Sprite;
 using FarseerPhysics.Dynamics;
-using Engine.Scenes;
+using Scenes;
 using Microsoft.Xna.Framework.Graphics;
 using Engine.UI;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Engine.Scenes;
+using Scenes;
 using Engine.Objects.Player;
 using Engine.Objects.Enemies;
 

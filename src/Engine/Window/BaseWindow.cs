@@ -59,7 +59,7 @@ namespace Engine.Window
 			IsVisible = true;
 		}
 
-		public virtual void DeactivateWindow(bool pIsVisible)
+		public virtual void DeactivateWindow(bool pIsVisible = false)
 		{
 			IsEnabled = false;
 			IsVisible = pIsVisible;

@@ -153,7 +153,7 @@ namespace Scenes.Shop
                     AddUIButtonComponent(new Engine.UI.Button("btn_t" + k.ToString() + "_unlock", theGame, new Rectangle(300 + 5, vpos + 10, 136, 104),
                        theGame.engineContent.FindTexureByID("button_unlock"),
                        theGame.font, theGame.gameSetting.Language.MSG_UNLOCKNOW, new Rectangle(0, 5, 136, 20), 0.58f, Color.Yellow, Color.Black,
-                       Engine.UI.Alignment.Center, true) { Data = "X", Data2 = k });
+                       Engine.UI.Alignment.Center, true, null) { Data = "X", Data2 = k });
 
                     var b = FindButtonByID("btn_t" + k.ToString() + "_unlock");
 
@@ -217,7 +217,7 @@ namespace Scenes.Shop
                     AddUIButtonComponent(new Engine.UI.Button("btn_t" + k.ToString() + "_ammo", theGame, new Rectangle(height + 20, vpos + 55, 210, 65),
                         theGame.engineContent.FindTexureByID("button_buy"),
                         theGame.font, "", new Rectangle(0, 5, 220, 75), 0.62f, Color.Yellow, Color.Black,
-                        Engine.UI.Alignment.Center, true) { Data = "X", Data2 = k });
+                        Engine.UI.Alignment.Center, true, null) { Data = "X", Data2 = k });
 
                     var b = FindButtonByID("btn_t" + k.ToString() + "_ammo");
 

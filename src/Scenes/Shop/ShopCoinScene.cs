@@ -8,18 +8,10 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using Engine;
-using Engine.ContentManagment;
 using Engine.Window;
 using Engine.Sprite;
-using Engine.Particles;
-using Engine.Physic;
 using Engine.Objects;
-using Engine.States;
-using Engine.Tiles;
-using Engine.Input;
-using Engine.Input.Touch;
 using Engine.UI;
-using Engine.Objects.Quest;
 using Exterminator;
 
 namespace Scenes.Shop

@@ -4,23 +4,19 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
-using GameStateManagement;
 
 using Engine.UI;
 using Engine.Window;
-using Engine.Tilemap;
 using Engine;
 using Engine.Sprite;
 
 using Scenes;
 
-using Exterminator.Tilemap;
 using Exterminator;
 
 

@@ -9,11 +9,9 @@ using ParticleSystem;
 using FarseerPhysics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
-using FarseerPhysics.Collision.Shapes;
 using Engine.Sprite;
 using Sprite.Enemies;
 using Sprite;
-using Sprite.Types;
 
 
 namespace Sprite.Enemies

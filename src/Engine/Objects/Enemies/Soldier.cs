@@ -11,10 +11,7 @@ using FarseerPhysics.Dynamics;
 
 using Engine;
 using Engine.Sprite;
-using Engine.Sprite.Screen;
-using Engine.Scene;
 using Engine.Farseer;
-using Engine.Farseer.Content;
 using Engine.Helper;
 using Sprite.Enemies;
 

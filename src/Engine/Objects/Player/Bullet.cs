@@ -3,7 +3,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -13,16 +12,11 @@ using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
 
 using Engine;
-using Engine.States;
-using Engine.DataTypes;
 using Engine.Sprite;
 using Engine.Helper;
-using Engine.Storage;
-using Engine.Init;
 using Engine.Objects.Player;
 
-using Exterminator.Scenes;
-using Engine.Objects.Platform;
+using Scenes;
 
 namespace Engine.Objects.Player
 {

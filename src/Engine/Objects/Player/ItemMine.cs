@@ -4,14 +4,13 @@ using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
 using Engine.Helper;
 using Engine.Sprite;
-using Engine.Scenes;
+using Scenes;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics.Contacts;
 using FarseerPhysics.Dynamics.Joints;
 using System;
 using FarseerPhysics.Common;
 using System.Collections.Generic;
-using Engine.Particles;
 using System.Linq;
 
 namespace Engine.Objects.Player

@@ -2,18 +2,16 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Engine.Helper;
-using Engine.Scenes;
+using Scenes;
 using Engine.Objects;
 using FarseerPhysics;
 using FarseerPhysics.Common;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
-using Engine.Particles;
 using Engine.Sprite;
 
 namespace Engine.Objects.Player

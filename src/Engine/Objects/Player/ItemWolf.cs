@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using FarseerPhysics.Dynamics;
 using Engine.Objects.Enemies;
 using Engine.Sprite;
-using Engine.Scenes;
+using Scenes;
 using FarseerPhysics;
 
 namespace Engine.Objects.Player

@@ -1,10 +1,6 @@
 using Engine;
 using Engine.Objects;
 using Engine.UI;
-using Engine.Globals;
-using Engine.Physics;
-using Engine.Storage;
-using Engine.Strings;
 namespace Engine.Objects.Player
 {
     /// <summary>

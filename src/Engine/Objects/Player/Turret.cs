@@ -14,8 +14,6 @@ using Engine.Sprite;
 using Engine.Objects.Player;
 
 using Scenes;
-using Engine.General;
-using Engine.Content;
 using Microsoft.Xna.Framework.Audio;
 
 namespace Engine.Objects.Player
@@ -293,7 +291,7 @@ namespace Engine.Objects.Player
                         // Every bullet gets 30 added to the turret's FireSpeed.
                         bullets[i].Fire(turret.FireSpeed + 30f, p_velocity, p_positionBullet);
                         theGame.StopSound(snd);
-                        theGame.PlaySound(snd);
+                        theGame.PlaySound(snd, 1.0f);
                         // Casings are ejected only for TurretNo below 7, excluding 4. If none is
                         // free, none is ejected.
                         if (turret.TurretNo < 7 && turret.TurretNo != 4)

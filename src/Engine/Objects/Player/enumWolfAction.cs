@@ -1,5 +1,4 @@
 using Engine.Sprite;
-using Engine.Globals;
 
 namespace Engine.Objects.Player
 {

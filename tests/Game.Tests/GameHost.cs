@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Engine;
+using Engine.UI;
+using Engine.Window;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game the way Android does, on the one thread that runs every game of the test
+    /// run, with its saves in a folder of its own. The test thread reaches the game through the
+    /// activity's UI-thread queue, one frame at a time, and touches the screen through the touch
+    /// panel.
+    /// </summary>
+    public sealed class GameHost : IDisposable
+    {
+        private static readonly object hostLock = new object();
+        private static Thread gameThread;
+        private static Action nextLaunch;
+        private static readonly AutoResetEvent launchReady = new AutoResetEvent(false);
+
+        public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "exterminator-tests", Guid.NewGuid().ToString());
+        public Exterminator.Activity Activity;
+        private readonly ManualResetEventSlim ended = new ManualResetEventSlim(false);
+        private Exception failure;
+
+        public GameEngine Game
+        {
+            get { return Activity.game; }
+        }
+
+        /// <summary>Starts a game; pSetUp runs on its thread before it starts.</summary>
+        public GameHost(Action pSetUp = null)
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
+            lock (hostLock)
+            {
+                if (gameThread == null)
+                {
+                    gameThread = new Thread(() => { while (true) { launchReady.WaitOne(); nextLaunch(); } }) { IsBackground = true };
+                    gameThread.Start();
+                }
+            }
+            ManualResetEventSlim created = new ManualResetEventSlim(false);
+            nextLaunch = () =>
+            {
+                try
+                {
+                    if (pSetUp != null)
+                        pSetUp();
+                    Activity = new Exterminator.Activity();
+                    created.Set();
+                    Android.App.Activity.Launch(Activity);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                created.Set();
+                ended.Set();
+            };
+            launchReady.Set();
+            created.Wait();
+            WaitUntil(() => Game != null && Game.FindWindowByID("main") != null && Game.FindWindowByID("waiter") == null, 60);
+        }
+
+        /// <summary>Runs the action on the game's thread at the next frame and returns its result.</summary>
+        public T Run<T>(Func<T> pAction)
+        {
+            T result = default(T);
+            Exception error = null;
+            ManualResetEventSlim done = new ManualResetEventSlim(false);
+            Activity.RunOnUiThread(() =>
+            {
+                try { result = pAction(); }
+                catch (Exception e) { error = e; }
+                done.Set();
+            });
+            while (!done.Wait(100))
+                if (ended.IsSet)
+                    throw new Exception("The game stopped.", failure);
+            if (error != null)
+                throw new Exception("Failed on the game's thread.", error);
+            return result;
+        }
+
+        public void Run(Action pAction)
+        {
+            Run(() => { pAction(); return 0; });
+        }
+
+        public void Frames(int pCount)
+        {
+            for (int i = 0; i < pCount; i++)
+                Run(() => { });
+        }
+
+        /// <summary>Waits, frame by frame, until the condition holds on the game's thread.</summary>
+        public void WaitUntil(Func<bool> pCondition, double pSeconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(pSeconds);
+            while (!(Activity != null && Activity.game != null && Run(pCondition)))
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("The game did not reach the expected state.");
+            }
+        }
+
+        public BaseWindow Window(string pID)
+        {
+            return Run(() => Game.FindWindowByID(pID));
+        }
+
+        /// <summary>The topmost window that takes input.</summary>
+        public BaseWindow Top()
+        {
+            return Run(() => Game.Windows.LastOrDefault(w => w.IsEnabled));
+        }
+
+        public void Touch(TouchLocationState pState, Vector2 pPosition)
+        {
+            Run(() => Android.App.DeviceScreen.Touch(Game.Window, pState, pPosition));
+        }
+
+        public void Press(Vector2 pPosition)
+        {
+            Touch(TouchLocationState.Pressed, pPosition);
+            Frames(2);
+        }
+
+        public void Release(Vector2 pPosition)
+        {
+            Touch(TouchLocationState.Released, pPosition);
+            Frames(2);
+        }
+
+        public void Tap(Vector2 pPosition)
+        {
+            Press(pPosition);
+            Release(pPosition);
+        }
+
+        /// <summary>Taps the middle of the button's rectangle once it is visible and enabled.</summary>
+        public void Tap(BaseWindow pWindow, string pButtonID)
+        {
+            Button button = null;
+            WaitUntil(() => (button = pWindow.FindButtonByID(pButtonID)) != null && button.IsVisible && button.IsEnabled && pWindow.IsEnabled);
+            Rectangle r = Run(() => button.Rectangle);
+            Tap(new Vector2(r.Center.X, r.Center.Y));
+        }
+
+        public void Dispose()
+        {
+            if (!ended.IsSet)
+                Activity.RunOnUiThread(() => Game.Exit());
+            ended.Wait(TimeSpan.FromSeconds(30));
+        }
+    }
+}
