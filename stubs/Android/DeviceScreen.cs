@@ -16,6 +16,8 @@ namespace Android.App
         public DeviceScreen(Game game, Activity pActivity) : base(game)
         {
             activity = pActivity;
+            // The touch panel reads this game's window, also when an earlier game ran in the process.
+            typeof(TouchPanel).GetField("PrimaryWindow", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.Window);
         }
 
         public override void Update(GameTime gameTime)

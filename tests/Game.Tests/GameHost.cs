@@ -25,8 +25,9 @@ namespace Game.Tests
         private static Thread gameThread;
         private static Action nextLaunch;
         private static readonly AutoResetEvent launchReady = new AutoResetEvent(false);
+        private static readonly System.Collections.Generic.List<object> endedGames = new System.Collections.Generic.List<object>();
 
-        public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "exterminator-tests", Guid.NewGuid().ToString());
+        public readonly string SaveFolder;
         public Exterminator.Activity Activity;
         private readonly ManualResetEventSlim ended = new ManualResetEventSlim(false);
         private Exception failure;
@@ -36,9 +37,11 @@ namespace Game.Tests
             get { return Activity.game; }
         }
 
-        /// <summary>Starts a game; pSetUp runs on its thread before it starts.</summary>
-        public GameHost(Action pSetUp = null)
+        /// <summary>Starts a game; pSetUp runs on its thread before it starts. A folder given
+        /// keeps the saves of an earlier game.</summary>
+        public GameHost(Action pSetUp = null, string pSaveFolder = null)
         {
+            SaveFolder = pSaveFolder ?? Path.Combine(Path.GetTempPath(), "exterminator-tests", Guid.NewGuid().ToString());
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
             lock (hostLock)
             {
@@ -58,6 +61,8 @@ namespace Game.Tests
                     Activity = new Exterminator.Activity();
                     created.Set();
                     Android.App.Activity.Launch(Activity);
+                    // Kept, so that no finalizer of an ended game acts on a later one.
+                    endedGames.Add(Activity);
                 }
                 catch (Exception e)
                 {
@@ -69,6 +74,43 @@ namespace Game.Tests
             launchReady.Set();
             created.Wait();
             WaitUntil(() => Game != null && Game.FindWindowByID("main") != null && Game.FindWindowByID("waiter") == null, 60);
+        }
+
+        /// <summary>A set-up for a player who has played before: no first-run settings, today's
+        /// gift taken and the tutorial done, changed further by pChange, and saved.</summary>
+        public static Action Returning(Action<GameSettings, PlayerData> pChange = null)
+        {
+            return () =>
+            {
+                GameSettings settings = new GameSettings(null) { IsTheFirst = false, LastDayOfYear = DateTime.Today.DayOfYear };
+                PlayerData player = new PlayerData { IsTeached = true };
+                if (pChange != null)
+                    pChange(settings, player);
+                settings.SaveSettings();
+                player.SetData();
+            };
+        }
+
+        /// <summary>Goes from the main menu to the level as a player does, through the stage
+        /// screen and the map.</summary>
+        public Scenes.WorldScene StartLevel(string pStage, int pLevel)
+        {
+            BaseWindow main = Window("main");
+            WaitUntil(() => main.FindButtonByID("btnPlay").Rectangle.X == 90);
+            Tap(main, "btnPlay");
+            WaitUntil(() => Game.FindWindowByID("stages") != null);
+            Scenes.StageScene stages = (Scenes.StageScene)Window("stages");
+            while (Run(() => stages.activeStage) != "ABCDE".IndexOf(pStage))
+                Tap(stages, Run(() => stages.activeStage) < "ABCDE".IndexOf(pStage) ? "btnNext" : "btnPrev");
+            Tap(stages, "btnPlay");
+            WaitUntil(() => Top() is Scenes.LevelMapSecene);
+            BaseWindow map = Top();
+            WaitUntil(() => map.FindButtonByID("btnClose").Rectangle.Y == 645);
+            Tap(map, "btnlevel_" + pLevel);
+            WaitUntil(() => Game.Windows.Count == 1 && Game.FindWindowByID("worldlevel") != null, 60);
+            Scenes.WorldScene scene = (Scenes.WorldScene)Window("worldlevel");
+            WaitUntil(() => scene.player != null);
+            return scene;
         }
 
         /// <summary>Runs the action on the game's thread at the next frame and returns its result.</summary>
@@ -83,9 +125,14 @@ namespace Game.Tests
                 catch (Exception e) { error = e; }
                 done.Set();
             });
+            DateTime stop = DateTime.Now.AddSeconds(60);
             while (!done.Wait(100))
+            {
                 if (ended.IsSet)
                     throw new Exception("The game stopped.", failure);
+                if (DateTime.Now > stop)
+                    throw new TimeoutException("The game's thread did not run the action.");
+            }
             if (error != null)
                 throw new Exception("Failed on the game's thread.", error);
             return result;
