@@ -105,7 +105,7 @@ namespace Game.Tests
             Tap(stages, "btnPlay");
             WaitUntil(() => Top() is Scenes.LevelMapSecene);
             BaseWindow map = Top();
-            WaitUntil(() => map.FindButtonByID("btnClose").Rectangle.Y == 645);
+            WaitUntil(() => map.FindButtonByID("btnBuyCoin").Rectangle.Y == 645);
             Tap(map, "btnlevel_" + pLevel);
             WaitUntil(() => Game.Windows.Count == 1 && Game.FindWindowByID("worldlevel") != null, 60);
             Scenes.WorldScene scene = (Scenes.WorldScene)Window("worldlevel");
@@ -156,7 +156,8 @@ namespace Game.Tests
             while (!(Activity != null && Activity.game != null && Run(pCondition)))
             {
                 if (DateTime.Now > end)
-                    throw new TimeoutException("The game did not reach the expected state.");
+                    throw new TimeoutException("The game did not reach the expected state. Windows: "
+                        + Run(() => string.Join(", ", Game.Windows.Select(w => w.GetType().Name + (w.IsEnabled ? "" : " (off)")))));
             }
         }
 
@@ -194,12 +195,20 @@ namespace Game.Tests
             Release(pPosition);
         }
 
-        /// <summary>Taps the middle of the button's rectangle once it is visible and enabled.</summary>
+        /// <summary>Taps the middle of the button's rectangle once it is visible, enabled, on the
+        /// screen and still.</summary>
         public void Tap(BaseWindow pWindow, string pButtonID)
         {
             Button button = null;
-            WaitUntil(() => (button = pWindow.FindButtonByID(pButtonID)) != null && button.IsVisible && button.IsEnabled && pWindow.IsEnabled);
-            Rectangle r = Run(() => button.Rectangle);
+            Rectangle r = Rectangle.Empty;
+            WaitUntil(() =>
+            {
+                Rectangle last = r;
+                button = pWindow.FindButtonByID(pButtonID);
+                r = button != null ? button.Rectangle : Rectangle.Empty;
+                return button != null && button.IsVisible && button.IsEnabled && pWindow.IsEnabled && r == last
+                    && new Rectangle(0, 0, 480, 800).Contains(r.Center);
+            });
             Tap(new Vector2(r.Center.X, r.Center.Y));
         }
 

@@ -13,8 +13,9 @@ namespace Engine.Farseer
     {
         /// <summary>
         /// Outlines the texture's opaque pixels with their convex hull, in simulation units and
-        /// centred on the outline's centroid. The centroid, in texture pixels, is left in
-        /// Camera.Instance.CompoundPolygonOrigin for drawing the texture over the body.
+        /// centred on the outline's centroid. The centroid, in simulation units from the
+        /// texture's corner, is left in Camera.Instance.CompoundPolygonOrigin for drawing the
+        /// texture over the body.
         /// </summary>
         public static List<Vertices> GetVercitiesFromImage(Texture2D pTexture, float pScale)
         {
@@ -36,7 +37,7 @@ namespace Engine.Farseer
             }
             List<Vector2> hull = ConvexHull(corners);
             Vector2 centroid = Centroid(hull);
-            Camera.Instance.CompoundPolygonOrigin = centroid;
+            Camera.Instance.CompoundPolygonOrigin = ConvertUnits.ToSimUnits(centroid * pScale);
             Vertices outline = new Vertices();
             outline.AddRange(hull.Select(p => ConvertUnits.ToSimUnits((p - centroid) * pScale)));
             return hull.Count > 2 ? new List<Vertices> { outline } : new List<Vertices>();
