@@ -212,6 +212,23 @@ namespace Game.Tests
             Tap(new Vector2(r.Center.X, r.Center.Y));
         }
 
+        /// <summary>What the game prints while the action runs.</summary>
+        public string Printed(Action pAction)
+        {
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(printed));
+            try
+            {
+                pAction();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return printed.ToString();
+        }
+
         public void Dispose()
         {
             if (!ended.IsSet)
