@@ -47,13 +47,15 @@ namespace Game.Tests
 
         /// <summary>Plays like a player until the level ends: the tank drives under the lowest
         /// enemy and fires.</summary>
-        public static LevelEndWindow PlayToEnd(GameHost host, WorldScene scene, double pSeconds = 240)
+        public static LevelEndWindow PlayToEnd(GameHost host, WorldScene scene, Action pWatch = null)
         {
             LevelEndWindow end = LevelEnd(host, scene);
-            DateTime stop = DateTime.Now.AddSeconds(pSeconds);
+            DateTime stop = DateTime.Now.AddSeconds(300);
             while (!host.Run(() => end.IsVisible))
             {
                 Assert.True(DateTime.Now < stop, "The level did not end.");
+                if (pWatch != null)
+                    pWatch();
                 Vector2 target = host.Run(() =>
                 {
                     Vector2 lowest = new Vector2(-1, -1000);
@@ -378,6 +380,40 @@ namespace Game.Tests
                 host.WaitUntil(() => host.Top() is DailyGiftWindow, 30);
                 host.Tap(host.Top(), "dgb1");
                 host.Frames(10);
+            }
+        }
+    
+        [Fact]
+        public void ARainyLevelWithPlanesAHelicopterAndGiftsIsPlayedToItsEnd()
+        {
+            using (GameHost host = new GameHost(GameHost.Returning((settings, player) =>
+            {
+                for (int i = 1; i <= 21; i++)
+                    settings.SaveLevel("A", i, true);
+                for (int i = 1; i <= 6; i++)
+                    settings.SaveLevel("B", i, true);
+                player.TurretUnlockStatus[7] = true;
+                player.Turrets[7].Level = 6;
+                player.Turrets[7].UpdateLevel(6);
+                player.Turrets[7].Amount = 500;
+                player.SelectedTurretSecondIndex = 7;
+                player.TankUnlockStatus[4] = true;
+                player.Tanks[4].Level = 4;
+                player.SelectedTankIndex = 4;
+            })))
+            {
+                WorldScene scene = host.StartLevel("B", 7);
+                Assert.True(host.Run(() => scene.isweather));
+                host.Tap(Panel(host, scene), "btnTurret2");
+                bool planes = false, helicopter = false, gifts = false;
+                LevelEndWindow end = PlayToEnd(host, scene, () =>
+                {
+                    planes |= Count<Plane>(host, scene) > 0;
+                    helicopter |= Count<HelicTransport>(host, scene) > 0;
+                    gifts |= Count<ItemGift>(host, scene) > 0;
+                });
+                Assert.True(planes && helicopter && gifts);
+                Assert.True(host.Run(() => end.IsVictory), "lost with " + host.Run(() => scene.player.ActualLife));
             }
         }
     }
