@@ -1,7 +1,7 @@
 // Stand-in for Farseer Physics (see ConvertUnits.cs): the world steps its enabled bodies. Bodies
 // pinned together by enabled joints move as one group: a group with a static or kinematic body
-// follows that body, any other group moves with the mean momentum of its members. Fast steps are
-// split so that nothing moves more than 5 pixels between two contact checks.
+// follows that body, any other group moves with the mean momentum of its members. A fast step is
+// split into up to eight moves of at most 5 pixels, with the contacts checked after each.
 using System;
 using System.Collections.Generic;
 using System.Linq;

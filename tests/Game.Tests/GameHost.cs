@@ -72,8 +72,17 @@ namespace Game.Tests
                 ended.Set();
             };
             launchReady.Set();
-            created.Wait();
-            WaitUntil(() => Game != null && Game.FindWindowByID("main") != null && Game.FindWindowByID("waiter") == null, 60);
+            if (!created.Wait(TimeSpan.FromSeconds(60)))
+                throw new TimeoutException("The game's thread is still running an earlier game.");
+            try
+            {
+                WaitUntil(() => Game != null && Game.FindWindowByID("main") != null && Game.FindWindowByID("waiter") == null, 60);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         /// <summary>A set-up for a player who has played before: no first-run settings, today's
@@ -149,27 +158,39 @@ namespace Game.Tests
                 Run(() => { });
         }
 
-        /// <summary>Waits, frame by frame, until the condition holds on the game's thread.</summary>
+        /// <summary>Waits, frame by frame, until the condition holds on the game's thread. The
+        /// loading threads change the window list while it is read, so a condition that fails on
+        /// that is asked again.</summary>
         public void WaitUntil(Func<bool> pCondition, double pSeconds = 20)
         {
             DateTime end = DateTime.Now.AddSeconds(pSeconds);
-            while (!(Activity != null && Activity.game != null && Run(pCondition)))
+            Exception last = null;
+            while (true)
             {
+                try
+                {
+                    if (Activity != null && Activity.game != null && Run(pCondition))
+                        return;
+                }
+                catch (Exception e) when (!ended.IsSet)
+                {
+                    last = e;
+                }
                 if (DateTime.Now > end)
                     throw new TimeoutException("The game did not reach the expected state. Windows: "
-                        + Run(() => string.Join(", ", Game.Windows.Select(w => w.GetType().Name + (w.IsEnabled ? "" : " (off)")))));
+                        + Run(() => string.Join(", ", Game.Windows.ToArray().Where(w => w != null).Select(w => w.GetType().Name + (w.IsEnabled ? "" : " (off)")))), last);
             }
         }
 
         public BaseWindow Window(string pID)
         {
-            return Run(() => Game.FindWindowByID(pID));
+            return Run(() => Game.Windows.Find(w => w != null && w.ID == pID));
         }
 
         /// <summary>The topmost window that takes input.</summary>
         public BaseWindow Top()
         {
-            return Run(() => Game.Windows.LastOrDefault(w => w.IsEnabled));
+            return Run(() => Game.Windows.FindLast(w => w != null && w.IsEnabled));
         }
 
         public void Touch(TouchLocationState pState, Vector2 pPosition)

@@ -89,14 +89,14 @@ namespace Game.Tests
                 WorldScene scene = host.StartLevel("A", 1);
                 float start = host.Run(() => scene.player.Position.X);
                 host.Press(RightButton);
-                host.Frames(40);
+                host.WaitUntil(() => scene.player.Position.X > start + 20, 10);
                 host.Release(RightButton);
                 float right = host.Run(() => scene.player.Position.X);
-                Assert.True(right > start + 20, "right " + start + " -> " + right);
                 host.Press(LeftButton);
-                host.Frames(60);
+                host.WaitUntil(() => scene.player.Position.X < right - 20, 10);
                 host.Release(LeftButton);
-                Assert.True(host.Run(() => scene.player.Position.X) < right - 20);
+                // Idle, the tank comes to a stop.
+                host.WaitUntil(() => Math.Abs(scene.player.wheel1.LinearVelocity.X) < 0.01f && Math.Abs(scene.player.body.LinearVelocity.X) < 0.05f, 10);
 
                 TurretData turret = host.Run(() => scene.player.Turret.turret);
                 host.Press(FireButton);
