@@ -45,8 +45,32 @@ namespace Game.Tests
             return body == null ? new Vector2(-1, -1000) : FarseerPhysics.ConvertUnits.ToDisplayUnits(body.Position);
         }
 
-        /// <summary>Plays like a player until the level ends: the tank drives under the lowest
-        /// enemy and fires.</summary>
+        /// <summary>One move of a player: the tank drives under the lowest live object that
+        /// pTarget picks and fires.</summary>
+        private static void ChaseAndFire(GameHost host, WorldScene scene, Func<GameObject, bool> pTarget)
+        {
+            Vector2 target = host.Run(() =>
+            {
+                Vector2 lowest = new Vector2(-1, -1000);
+                foreach (GameObject o in scene.gameObject)
+                    if (o != null && o.IsActive && !o.IsDied && !o.IsNasted && pTarget(o) && At(o).Y > Math.Max(lowest.Y, 0))
+                        lowest = At(o);
+                return lowest;
+            });
+            float x = host.Run(() => scene.player.Position.X);
+            host.Release(FireButton);
+            if (target.X >= 0 && Math.Abs(target.X - x) > 10)
+            {
+                Vector2 button = target.X < x ? LeftButton : RightButton;
+                host.Press(button);
+                host.Frames(2);
+                host.Release(button);
+            }
+            host.Press(FireButton);
+            host.Frames(4);
+        }
+
+        /// <summary>Plays like a player until the level ends, chasing the lowest enemy.</summary>
         public static LevelEndWindow PlayToEnd(GameHost host, WorldScene scene, Action pWatch = null)
         {
             LevelEndWindow end = LevelEnd(host, scene);
@@ -56,26 +80,7 @@ namespace Game.Tests
                 Assert.True(DateTime.Now < stop, "The level did not end.");
                 if (pWatch != null)
                     pWatch();
-                Vector2 target = host.Run(() =>
-                {
-                    Vector2 lowest = new Vector2(-1, -1000);
-                    foreach (GameObject o in scene.gameObject)
-                        if (o != null && o.IsActive && !o.IsDied && !o.IsNasted && At(o).Y > Math.Max(lowest.Y, 0))
-                            lowest = At(o);
-                    return lowest;
-                });
-                float x = host.Run(() => scene.player.Position.X);
-                host.Touch(TouchLocationState.Released, FireButton);
-                host.Frames(1);
-                if (target.X >= 0 && Math.Abs(target.X - x) > 10)
-                {
-                    Vector2 button = target.X < x ? LeftButton : RightButton;
-                    host.Press(button);
-                    host.Frames(3);
-                    host.Release(button);
-                }
-                host.Press(FireButton);
-                host.Frames(6);
+                ChaseAndFire(host, scene, o => true);
             }
             host.Release(FireButton);
             return end;
@@ -243,18 +248,7 @@ namespace Game.Tests
                 while (host.Run(() => host.Game.PlayerData.Bombs[4]) == before)
                 {
                     Assert.True(DateTime.Now < stop, "No item was won.");
-                    float x = host.Run(() => scene.player.Position.X);
-                    float target = host.Run(() => System.Linq.Enumerable.Aggregate(scene.gameObject, new Vector2(-1, -1000),
-                        (lowest, o) => o is ItemGift && o.IsActive && !o.IsDied && At(o).Y > lowest.Y ? At(o) : lowest).X);
-                    host.Release(FireButton);
-                    if (target >= 0 && Math.Abs(target - x) > 8)
-                    {
-                        host.Press(target < x ? LeftButton : RightButton);
-                        host.Frames(2);
-                        host.Release(target < x ? LeftButton : RightButton);
-                    }
-                    host.Press(FireButton);
-                    host.Frames(4);
+                    ChaseAndFire(host, scene, o => o is ItemGift);
                 }
                 host.Release(FireButton);
                 Assert.True(host.Run(() => host.Game.PlayerData.Bombs[4]) > before);
