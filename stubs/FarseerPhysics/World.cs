@@ -66,13 +66,14 @@ namespace FarseerPhysics.Dynamics
             Dictionary<Body, List<Body>> groups = MakeGroups(bodies);
             float fastest = bodies.Where(b => b.BodyType != BodyType.Static).Select(b => b.LinearVelocity.Length()).DefaultIfEmpty(0f).Max();
             int checks = (int)MathHelper.Clamp((float)Math.Ceiling(fastest * dt / MaxMovePerCheck), 1f, 8f);
+            List<List<Body>> pinned = groups.Values.Distinct().Where(g => g.Count > 1).ToList();
             HashSet<Tuple<Fixture, Fixture>> refused = new HashSet<Tuple<Fixture, Fixture>>();
             for (int i = 0; i < checks; i++)
             {
                 foreach (Body body in bodies)
                     if (body.BodyType != BodyType.Static && groups[body][0] == body)
                         body.Position += body.LinearVelocity * (dt / checks);
-                foreach (List<Body> group in groups.Values.Distinct())
+                foreach (List<Body> group in pinned)
                     Pin(group);
                 Collide(bodies, groups, refused);
             }
