@@ -102,25 +102,29 @@ namespace Engine
 			// loading window looks up its textures.
 			engineContent.LoadLeads(this, true, "");
 			// The loading window sits in Windows while the rest loads. It is removed only after
-			// the main scene is added, so the list is never left without a window. Music starts
-			// after loading ends.
+			// the main scene is added, so the list is never left without a window. The list is
+			// changed only on the UI thread, which also runs Update and Draw over it. Music
+			// starts after loading ends.
 			new System.Threading.Thread(delegate()
 			{
 				Window.LoadingWindow loadingWindow = new Window.LoadingWindow(this, Services, engineContent.FindTexureByID("menubackgr"), engineContent.FindAnimationByID("wait_red"));
 				loadingWindow.ID = "waiter";
 				loadingWindow.MessageString = gameSetting.Language.MSG_LOADING;
-				Windows.Add(loadingWindow);
+				activity.RunOnUiThread(() => Windows.Add(loadingWindow));
 				engineContent.LoadContents(this, true);
 				texture_hudcoin = engineContent.FindTexureByID("hud_coin");
 				texture_hudlevel = engineContent.FindTexureByID("hud_level");
 				Scenes.MainScene mainScene = new Scenes.MainScene(this, Services);
 				mainScene.ID = "main";
-				Windows.Add(mainScene);
-				loadingWindow.IsVisible = false;
-				loadingWindow.IsEnabled = false;
-				Windows.Remove(loadingWindow);
-				loadingWindow.Dispose();
-				loadingWindow = null;
+				activity.RunOnUiThread(delegate
+				{
+					Windows.Add(mainScene);
+					loadingWindow.IsVisible = false;
+					loadingWindow.IsEnabled = false;
+					Windows.Remove(loadingWindow);
+					loadingWindow.Dispose();
+					loadingWindow = null;
+				});
 				PlayMusic();
 			}).Start();
 		}
@@ -207,7 +211,7 @@ namespace Engine
 
 		public void StopSound(SoundEffectInstance ef)
 		{
-			if (!gameSetting.IsSound || ef == null)
+			if (ef == null)
 			{
 				return;
 			}

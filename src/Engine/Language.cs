@@ -327,14 +327,14 @@ namespace Engine
 			{"Erstes Blut", "Hinterhalt im Dschungel", "Raid am Strand", "Gebrochene Stadt", "Area 51"},
 			{"Premier Sang", "Embuscade Dans La Jungle", "Raid sur la plage", "Ville Brisé", "Area 51"},
 			{"Primera Sangre", "Emboscada En La Jungla", "Incursión en la playa", "Ciudad Rota", "Area 51"},
-			{"Первая кровь", "Разрушенный пустыня", "Рейд на пляже", "Засада в джунглях", "Площадь 51"},
+			{"Первая кровь", "Засада в джунглях", "Рейд на пляже", "Разрушенный пустыня", "Площадь 51"},
 			{"Πρώτο αίμα", "Ενέδρα στη ζούγκλα", "Επιδρομή στην παραλία", "Σπασμένα πόλη.", "περιοχή 51"},
 			{"Prima Di Sangue", "Agguato nella giungla", "Raid sulla spiaggia", "Rotto Città", "Area 51"},
 			{"الدم الأول", "المدينة المكسورة", "الصحراء خراب", "كمين في الغابة", ""},
 			{"", "", "", "", ""},
 			{"Darah Pertama", "Ambush di hutan", "Raid di pantai", "Patah Kota", "Area 51"},
 			{"Darah Yang Pertama", "Serangan hendap di dalam hutan", "Menyerang di pantai", "Bandar Patah", "Area 51"},
-			{"Pierwsza Krew","Emboscada na selva","Raid na praia","Cidade de partida","área 51"}
+			{"Primeiro Sangue","Emboscada na selva","Raid na praia","Cidade de partida","área 51"}
 		};
 		/// <summary>
 		/// Each of these arrays holds the tips for one language. They are separate one-dimensional
@@ -449,7 +449,7 @@ namespace Engine
 			"Lebih cepat dan lebih"+Convert.ToChar(13) +Convert.ToChar(10)+ "efektif dengan memperbarui"+Convert.ToChar(13) +Convert.ToChar(10)+ "senjata Anda.",
 			"Anda harus menghancurkan"+Convert.ToChar(13) +Convert.ToChar(10)+ "musuh sebelum blind spot.",
 			"Jangan tembak seperti gila!"+Convert.ToChar(13) +Convert.ToChar(10)+ "Periksa majalah.",
-			"Tidak mengikuti musuh"+Convert.ToChar(13) +Convert.ToChar(10)+ "Periksa majalah.",
+			"Tidak mengikuti musuh"+Convert.ToChar(13) +Convert.ToChar(10)+ "terbang.",
 		};
 		public static string[] EMESSAGES_ML =
 		{

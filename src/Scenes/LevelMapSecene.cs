@@ -523,7 +523,7 @@ namespace Scenes
 				w.ID = "waiter";
 				w.isShowMessages = true;
 				w.MessageString = theGame.gameSetting.Language.MSG_LOADING;
-				theGame.Windows.Add (w);
+				Game.Activity.RunOnUiThread(new Action(() => theGame.Windows.Add (w)));
 				theGame.engineContent.LoadContents (theGame, false);
 				theGame.texture_hudcoin = theGame.engineContent.FindTexureByID ("hud_coin");
 				theGame.texture_hudlevel = theGame.engineContent.FindTexureByID ("hud_level");
@@ -532,6 +532,8 @@ namespace Scenes
 					(theGame.activity as Activity).HideAdd ();
 				}));
 				GC.Collect ();
+				// Queued after the scene, so the loader goes only once the scene is in the list.
+				Game.Activity.RunOnUiThread(new Action(() => {
 				w.IsVisible = false;
 				w.IsEnabled = false;
 				theGame.Windows.Remove (w);
@@ -560,8 +562,15 @@ namespace Scenes
 						}
 					}
 				}
+				}));
 				GC.Collect ();
 			}).Start ();
+    }
+
+    public override void Dispose()
+    {
+      if (renderTexture != null) renderTexture.Dispose();
+      base.Dispose();
     }
 
     public override void Update(GameTime gameTime, KeyboardState keyboardState, GamePadState gamePadState, TouchCollection touchState, DisplayOrientation orientation)

@@ -170,7 +170,7 @@ namespace Scenes
                     {
                         // At most one gift per calendar day. The day is saved before the window
                         // opens, so reopening the menu that day skips it.
-                        if (theGame.gameSetting.LastDayOfYear < DateTime.Today.DayOfYear)
+                        if (theGame.gameSetting.LastDayOfYear != DateTime.Today.DayOfYear)
                         {
                             theGame.gameSetting.LastDayOfYear = DateTime.Today.DayOfYear;
                             theGame.gameSetting.SaveSettings();

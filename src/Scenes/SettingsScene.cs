@@ -140,9 +140,10 @@ namespace Scenes
                 theGame.gameSetting.ChangeLang(Engine.Language.LangCodes[langinx]);
             };
 
-            // Close discards the sound and music edits. The opener is reactivated only when Data
-            // is a BaseWindow.
+            // Close discards the sound, music and language edits. The opener is reactivated only
+            // when Data is a BaseWindow.
             FindButtonByID("btnClose").OnClick += (object s, EventArgs e) => {
+                theGame.gameSetting.ChangeLang(theGame.gameSetting.Lang);
                 if (Data != null && Data is BaseWindow)
                 {
                     (Data as BaseWindow).ActivateWindow();

@@ -1014,11 +1014,15 @@ namespace Scenes
                         ((Exterminator.Activity)theGame.activity).HideAdd();
                     });
                     GC.Collect();
-                    loadwindow.IsVisible = false;
-                    loadwindow.IsEnabled = false;
-                    theGame.Windows.Remove(loadwindow);
-                    loadwindow.Dispose();
-                    loadwindow = null;
+                    // Queued after the scene, so the loader goes only once the scene is in the list.
+                    ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+                    {
+                        loadwindow.IsVisible = false;
+                        loadwindow.IsEnabled = false;
+                        theGame.Windows.Remove(loadwindow);
+                        loadwindow.Dispose();
+                        loadwindow = null;
+                    });
                     GC.Collect();
                 }).Start();
             }
@@ -1366,6 +1370,8 @@ namespace Scenes
                             selectedItemInx = -1;
                             isShowBombArea = false;
                         }
+                        // One drop per touch animation, however many fingers are down.
+                        break;
                     }
                 }
             }
@@ -1487,9 +1493,9 @@ namespace Scenes
 
             if (isweather)
             {
-                // Emitter index 1 is the active rain emitter. It must stay second in the list,
-                // after the inactive one CreateWeather adds first.
-                Emitter ee = particleComponent.particleEmitterList[1];
+                // The last emitter is the active rain emitter, second in the list after the
+                // inactive one CreateWeather adds first; other weather types have only that one.
+                Emitter ee = particleComponent.particleEmitterList[particleComponent.particleEmitterList.Count - 1];
                 ee.Position = new Vector2((float)random.NextDouble() * 480f, 0);
                 if (ee.EmittedNewParticle)
                 {

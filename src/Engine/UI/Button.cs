@@ -159,6 +159,7 @@ namespace Engine.UI
             ac.RunOnUiThread(new Action(() =>
             {
                 Game.GraphicsDevice.Clear(Color.Transparent);
+                if (renderTexture != null) renderTexture.Dispose();
                 renderTexture = new RenderTarget2D(
                     Game.GraphicsDevice,
                     this.Rectangle.Width,
@@ -308,6 +309,7 @@ namespace Engine.UI
             this.OnClick -= (s, e) => { };
             this.OnTouching -= (s, e) => { };
             if (OnCustomDraw != null) this.OnCustomDraw -= (s, e) => { };
+            if (renderTexture != null) renderTexture.Dispose();
             base.Dispose(disposing);
 
         }

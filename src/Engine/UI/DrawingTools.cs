@@ -21,7 +21,7 @@ namespace Engine.UI
             Vector2 textCenter = textSize * 0.5f;
 
             if (align.HasFlag(Alignment.Left))
-                textCenter.X = bounds.Left;
+                textCenter.X = bounds.Width / 2;
 
             // Moves the origin so the text ends at the right edge at scale 1. Bounds from 0, 100
             // wide, centre 50, text 40 wide: origin X = 20 - 30 = -10, so the text runs from 60 to

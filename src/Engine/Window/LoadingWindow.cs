@@ -80,51 +80,51 @@ namespace Engine.Window
 				{
 					if (theGame.gameSetting.Lang == "EN")
 					{
-						loadingmsg = Language.EMESSAGES_EN[random.Next(0, Language.EMESSAGES_EN.Length - 1)];
+						loadingmsg = Language.EMESSAGES_EN[random.Next(0, Language.EMESSAGES_EN.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "TR")
 					{
-						loadingmsg = Language.EMESSAGES_TR[random.Next(0, Language.EMESSAGES_TR.Length - 1)];
+						loadingmsg = Language.EMESSAGES_TR[random.Next(0, Language.EMESSAGES_TR.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "DE")
 					{
-						loadingmsg = Language.EMESSAGES_DE[random.Next(0, Language.EMESSAGES_DE.Length - 1)];
+						loadingmsg = Language.EMESSAGES_DE[random.Next(0, Language.EMESSAGES_DE.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "FR")
 					{
-						loadingmsg = Language.EMESSAGES_FR[random.Next(0, Language.EMESSAGES_FR.Length - 1)];
+						loadingmsg = Language.EMESSAGES_FR[random.Next(0, Language.EMESSAGES_FR.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "ES")
 					{
-						loadingmsg = Language.EMESSAGES_ES[random.Next(0, Language.EMESSAGES_ES.Length - 1)];
+						loadingmsg = Language.EMESSAGES_ES[random.Next(0, Language.EMESSAGES_ES.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "RU")
 					{
-						loadingmsg = Language.EMESSAGES_RU[random.Next(0, Language.EMESSAGES_RU.Length - 1)];
+						loadingmsg = Language.EMESSAGES_RU[random.Next(0, Language.EMESSAGES_RU.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "GR")
 					{
-						loadingmsg = Language.EMESSAGES_GR[random.Next(0, Language.EMESSAGES_GR.Length - 1)];
+						loadingmsg = Language.EMESSAGES_GR[random.Next(0, Language.EMESSAGES_GR.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "IT")
 					{
-						loadingmsg = Language.EMESSAGES_IT[random.Next(0, Language.EMESSAGES_IT.Length - 1)];
+						loadingmsg = Language.EMESSAGES_IT[random.Next(0, Language.EMESSAGES_IT.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "ED")
 					{
-						loadingmsg = Language.EMESSAGES_ED[random.Next(0, Language.EMESSAGES_ED.Length - 1)];
+						loadingmsg = Language.EMESSAGES_ED[random.Next(0, Language.EMESSAGES_ED.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "ML")
 					{
-						loadingmsg = Language.EMESSAGES_ML[random.Next(0, Language.EMESSAGES_ML.Length - 1)];
+						loadingmsg = Language.EMESSAGES_ML[random.Next(0, Language.EMESSAGES_ML.Length)];
 					}
 					else if (theGame.gameSetting.Lang == "PO")
 					{
-						loadingmsg = Language.EMESSAGES_PO[random.Next(0, Language.EMESSAGES_PO.Length - 1)];
+						loadingmsg = Language.EMESSAGES_PO[random.Next(0, Language.EMESSAGES_PO.Length)];
 					}
 					else
 					{
-						loadingmsg = Language.EMESSAGES_EN[random.Next(0, Language.EMESSAGES_EN.Length - 1)];
+						loadingmsg = Language.EMESSAGES_EN[random.Next(0, Language.EMESSAGES_EN.Length)];
 					}
 				}
 				spriteBatch.Draw(texture_hint, new Vector2(0f, 500f), null, Color.White);

@@ -233,6 +233,8 @@ namespace Scenes.Windows
 			// completion handler turns them back on.
 			if (isItemEarned)
 			{
+				// The ad check waits for the animation's end.
+				victoryStatus = true;
 				FindButtonByID("btnShop").IsEnabled = false;
 				FindButtonByID("btnClose").IsEnabled = false;
 				FindButtonByID("btnShop").IsEnabled = false;

@@ -135,9 +135,9 @@ namespace Scenes.Windows
             color_txt_over = new Color(23, 25, 22);
             color_shadow = color_txt_over;
 
-            FindButtonByID("btnPlayNext").UpdatePositionY(FindButtonByID("btnPlayNext").GetPositionY() + 7);
-            FindButtonByID("btnRestart").UpdatePositionY(FindButtonByID("btnRestart").GetPositionY() + 7);
-            FindButtonByID("btnClose").UpdatePositionY(FindButtonByID("btnClose").GetPositionY() + 7);
+            FindButtonByID("btnPlayNext").UpdatePositionY(226 + 7);
+            FindButtonByID("btnRestart").UpdatePositionY(296 + 7);
+            FindButtonByID("btnClose").UpdatePositionY(366 + 7);
 
             // Drop-and-bounce sequence for the panel: it falls from y -300 to 230, rises to 150,
             // then settles at 180. Each StartPos equals the previous EndPos so the panel does not

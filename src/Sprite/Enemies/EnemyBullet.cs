@@ -182,7 +182,7 @@ namespace Sprite.Enemies
                 // same threshold sets volume and explosion scale on landing.
                 if (pDamage > 8)
                 {
-                    snd_onground = theGame.engineContent.FindSoundById("snd_bomb" + theScene.random.Next(1, 2)).SoundEffect.CreateInstance();
+                    snd_onground = theGame.engineContent.FindSoundById("snd_bomb" + theScene.random.Next(1, 3)).SoundEffect.CreateInstance();
                 }
                 else
                 {
@@ -512,6 +512,8 @@ namespace Sprite.Enemies
                 body.Dispose();
                 body = null;
             }
+            if (snd_onground != null)
+                snd_onground.Dispose();
             base.Dispose();
         }
     }

@@ -311,7 +311,7 @@ namespace Engine.Objects.Enemies
 
         private void Throw()
         {
-            int _index = theScene.random.Next(1, ropePositions.Count);
+            int _index = theScene.random.Next(0, ropePositions.Count);
 
             // The soldier spawns at the rope's x minus 16, at y 0. The current rope length is
             // passed as an integer.

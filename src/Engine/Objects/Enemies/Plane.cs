@@ -559,8 +559,8 @@ namespace Engine.Objects.Enemies
 		/// </summary>
 		private void Fire()
 		{
-			// The muzzle point is two sim units along the body's heading. The pixel offsets below
-			// spread the barrels sideways from it.
+			// The muzzle point is two pixels along the body's heading, as with the soldiers. The
+			// pixel offsets below spread the barrels sideways from it.
 			Vector2 dir = ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(body.Rotation),
 				                                  (float)Math.Sin(body.Rotation)));
 			Vector2 sc = body.Position
@@ -714,7 +714,7 @@ namespace Engine.Objects.Enemies
 					if(wait_hitsteptime <= 0)
 					{
 						wait_hitsteptime = 0.06f;
-						if(spriteColor == Color.White)
+						if(spriteColor != Color.Tomato)
 							spriteColor = Color.Tomato;
 						else
 							spriteColor = Color.White;

@@ -106,6 +106,7 @@ namespace Engine.Objects.Enemies
 
 
         private bool isexplosive;
+        private float maxthrowtime;
 
         private bool hasparachute;
         private bool isShooting;
@@ -295,8 +296,9 @@ namespace Engine.Objects.Enemies
             // Inactive until RegenerateSoldier, so pooled soldiers neither update nor draw.
             IsActive = false;
 
-            // Cached so RegenerateSoldier can restore the per-type value.
+            // Cached so RegenerateSoldier can restore the per-type values.
             isexplosive = IsExplosive;
+            maxthrowtime = MAX_wait_throwTime;
 
             if (!IsExplosive)
             {
@@ -354,7 +356,7 @@ namespace Engine.Objects.Enemies
             wait_fireReloadTime = 0;
             MAX_wait_fireReloadTime = 2;
             wait_throwTime = 0;
-            MAX_wait_throwTime = 3;
+            MAX_wait_throwTime = maxthrowtime;
 
             spriteColor = Color.White;
             wait_hittime = 0f;
@@ -823,7 +825,7 @@ namespace Engine.Objects.Enemies
             }
             else if (IsOnGround)
             {
-                if (!IsForezen && wait_fireReloadTime > 0)
+                if (!IsForezen && IsCanShoot && wait_fireReloadTime > 0)
                 {
                     wait_fireReloadTime = Math.Max(0, wait_fireReloadTime - elapsed);
                     if (wait_fireReloadTime <= 0)

@@ -157,7 +157,7 @@ namespace Engine.Objects.Player {
 				}
 			}
 			spriteFire.PlayAnimation(theGame.engineContent.FindAnimationByID("fire"));
-			originfire = new Vector2((float)spriteFire.Animation.Texture.Height / 2.0f, (float)sprite.Animation.Texture.Height / 2.0f);
+			originfire = new Vector2((float)spriteFire.Animation.Texture.Height / 2.0f, (float)spriteFire.Animation.Texture.Height / 2.0f);
 		}
 
 		/// <summary>

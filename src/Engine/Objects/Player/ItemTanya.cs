@@ -330,6 +330,7 @@ namespace Engine.Objects.Player {
 					_sprite.FrameIndex = 0;
 					_sprite.IsAnimationComplete = false;
 					action = enumWolfAction.waIdle;
+					targetSoldier = null;
 				}
 			}
 			if (body != null)
@@ -344,7 +345,7 @@ namespace Engine.Objects.Player {
 		public override void Draw(GameTime gameTime, SpriteBatch spriteBatch) {
 			if (!IsNasted) {
 				if (!IsDied) {
-					_sprite.Draw(gameTime, spriteBatch, ConvertUnits.ToDisplayUnits(body.Position), sp, 1.0f, 0.0f, origin, Color.White);
+					_sprite.Draw(gameTime, spriteBatch, ConvertUnits.ToDisplayUnits(body.Position), sp, 1.0f, 0.0f, origin, spriteColor);
 					if (isShowLifeBar) {
 						spriteBatch.Draw(texture_lifebarback, lifebarBackBounds, Color.Wheat * sacontainer.Zoom);
 						spriteBatch.Draw(texture_lifebar, lifebarBounds, Color.Wheat * sacontainer.Zoom);

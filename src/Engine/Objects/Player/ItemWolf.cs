@@ -292,6 +292,7 @@ namespace Engine.Objects.Player
                         _sprite.FrameIndex = 0;
                         _sprite.IsAnimationComplete = false;
                         action = enumWolfAction.waIdle;
+                        targetSoldier = null;
 
                     }
                   }

@@ -154,6 +154,7 @@ namespace Engine.Objects.Player
 
             casings.Clear();
             casings = null;
+            snd.Dispose();
         }
 
         public void StopFire()

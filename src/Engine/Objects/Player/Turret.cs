@@ -196,6 +196,7 @@ namespace Engine.Objects.Player
             }
             casings.Clear();
             casings = null;
+            snd.Dispose();
         }
 
         /// <summary>
