@@ -32,13 +32,13 @@ namespace Android.App
             isDown = pressed;
         }
 
-        /// <summary>Adds one event of finger 1 to the window's touch panel.</summary>
-        public static void Touch(GameWindow window, TouchLocationState state, Vector2 position)
+        /// <summary>Adds one event of a finger, the first unless told, to the window's touch panel.</summary>
+        public static void Touch(GameWindow window, TouchLocationState state, Vector2 position, int finger = 1)
         {
             object panel = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
             panel.GetType().GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Instance, null,
                 new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null)
-                .Invoke(panel, new object[] { 1, state, position });
+                .Invoke(panel, new object[] { finger, state, position });
         }
     }
 }

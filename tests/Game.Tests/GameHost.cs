@@ -158,9 +158,8 @@ namespace Game.Tests
                 Run(() => { });
         }
 
-        /// <summary>Waits, frame by frame, until the condition holds on the game's thread. The
-        /// loading threads change the window list while it is read, so a condition that fails on
-        /// that is asked again.</summary>
+        /// <summary>Waits, frame by frame, until the condition holds on the game's thread. A
+        /// condition that throws is asked again until the time is up.</summary>
         public void WaitUntil(Func<bool> pCondition, double pSeconds = 20)
         {
             DateTime end = DateTime.Now.AddSeconds(pSeconds);
@@ -196,6 +195,35 @@ namespace Game.Tests
         public void Touch(TouchLocationState pState, Vector2 pPosition)
         {
             Run(() => Android.App.DeviceScreen.Touch(Game.Window, pState, pPosition));
+        }
+
+        /// <summary>Two fingers touch or leave the screen in the same frame.</summary>
+        public void TwoFingers(TouchLocationState pState, Vector2 pFirst, Vector2 pSecond)
+        {
+            Run(() =>
+            {
+                Android.App.DeviceScreen.Touch(Game.Window, pState, pFirst);
+                Android.App.DeviceScreen.Touch(Game.Window, pState, pSecond, 2);
+            });
+            Frames(2);
+        }
+
+        /// <summary>Holds the game's thread for the time given and tells whether the window list
+        /// stayed as it was: the loading threads only queue their changes for the game's thread.</summary>
+        public bool WindowsStayWhileHeld(double pSeconds)
+        {
+            return Run(() =>
+            {
+                BaseWindow[] before = Game.Windows.ToArray();
+                DateTime end = DateTime.Now.AddSeconds(pSeconds);
+                while (DateTime.Now < end)
+                {
+                    Thread.Sleep(20);
+                    if (!before.SequenceEqual(Game.Windows.ToArray()))
+                        return false;
+                }
+                return true;
+            });
         }
 
         public void Press(Vector2 pPosition)

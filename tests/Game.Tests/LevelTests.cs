@@ -179,6 +179,11 @@ namespace Game.Tests
                 host.Tap(new Vector2(300, 550));
                 Assert.Equal(1, host.Run(() => host.Game.PlayerData.Bombs[0]));
                 Assert.Equal(1, Count<ItemBomb>(host, scene));
+                // Two fingers at once drop the last bomb once, and the band closes.
+                host.Frames(5);
+                host.TwoFingers(TouchLocationState.Pressed, new Vector2(150, 550), new Vector2(350, 550));
+                host.TwoFingers(TouchLocationState.Released, new Vector2(150, 550), new Vector2(350, 550));
+                Assert.True(host.Run(() => host.Game.PlayerData.Bombs[0] == 0 && scene.selectedItemInx == -1 && !scene.isShowBombArea));
                 // The nuke falls at once and hits every soldier on the screen.
                 host.WaitUntil(() => Count<Soldier>(host, scene) > 0, 30);
                 host.Tap(panel, "btnitemb7");
@@ -266,6 +271,7 @@ namespace Game.Tests
                 PauseWindow pause = Part<PauseWindow>(host, scene, "wnd_pausewind");
                 host.Tap(scene, "btnControlPause");
                 Assert.True(host.Run(() => pause.IsVisible));
+                int resumeY = host.Run(() => pause.FindButtonByID("btnPlayNext").Rectangle.Y);
                 Vector2 at = host.Run(() => scene.player.Position);
                 host.Press(RightButton);
                 host.Frames(20);
@@ -276,6 +282,8 @@ namespace Game.Tests
 
                 host.Run(() => scene.AddCoins(50));
                 host.Tap(scene, "btnControlPause");
+                // Opened again, the buttons stand where they stood.
+                Assert.Equal(resumeY, host.Run(() => pause.FindButtonByID("btnPlayNext").Rectangle.Y));
                 host.Tap(pause, "btnRestart");
                 Assert.Equal(0, host.Run(() => scene.GetCoin()));
                 Assert.True(host.Run(() => scene.player != null && !scene.wavemanager.IsComplete && scene.wavemanager.ActiveWaveIndex == 0));
@@ -301,7 +309,11 @@ namespace Game.Tests
                 int total = Engine.Helper.MathHelper.RoundCurrency(350 + collected / 2 + 300 + collected);
                 Assert.Equal(coins + total, host.Run(() => host.Game.PlayerData.GetCoins()));
                 Assert.True(host.Run(() => host.Game.gameSetting.IsLevelPassed("A", 1) && host.Game.PlayerData.Level == 1));
+                // Level 1 unlocks the first extra; the ad counter moves once, when its show ends.
+                host.WaitUntil(() => end.FindButtonByID("btnPlayNext").IsEnabled);
+                Assert.Equal(1, host.Run(() => host.Game.AdvertlessAccess));
                 host.Tap(end, "btnPlayNext");
+                Assert.True(host.WindowsStayWhileHeld(8));
                 host.WaitUntil(() => host.Game.FindWindowByID("worldlevel") is WorldScene next && next != scene && next.levelNo == 2 && next.player != null, 60);
             }
         }
@@ -342,6 +354,7 @@ namespace Game.Tests
                 host.WaitUntil(() => host.Top() is LevelMapSecene, 60);
 
                 host.Tap(host.Top(), "btnlevel_2");
+                Assert.True(host.WindowsStayWhileHeld(8));
                 host.WaitUntil(() => host.Game.Windows.Count == 1 && host.Game.FindWindowByID("worldlevel") is WorldScene w && w.player != null, 60);
                 scene = (WorldScene)host.Window("worldlevel");
                 host.Run(() => scene.player.Hit(scene.player.ActualLife));

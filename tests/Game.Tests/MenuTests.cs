@@ -33,6 +33,14 @@ namespace Game.Tests
                 Assert.Null(host.Window("settings"));
                 Assert.True(host.Run(() => host.Game.gameSetting.Lang == "DE" && !host.Game.gameSetting.IsSound && !host.Game.gameSetting.IsMusic));
                 Assert.Equal(Language.PLAY[Language.GetLangIndex("DE"), 1], host.Run(() => host.Game.gameSetting.Language.MSG_PLAY));
+                // A language looked at and closed without submit is not kept.
+                BaseWindow main = host.Window("main");
+                host.Tap(main, "btnSetting");
+                host.WaitUntil(() => host.Game.FindWindowByID("settings") != null);
+                BaseWindow settings = host.Window("settings");
+                host.Tap(settings, "btnRight");
+                host.Tap(settings, "btnClose");
+                Assert.Equal(Language.PLAY[Language.GetLangIndex("DE"), 1], host.Run(() => host.Game.gameSetting.Language.MSG_PLAY));
             }
         }
     
@@ -41,7 +49,8 @@ namespace Game.Tests
         {
             string folder;
             int coins;
-            using (GameHost host = new GameHost(GameHost.Returning((settings, player) => settings.LastDayOfYear = DateTime.Today.DayOfYear - 1)))
+            // The last gift was taken on a day whose number is above today's: late last year.
+            using (GameHost host = new GameHost(GameHost.Returning((settings, player) => settings.LastDayOfYear = DateTime.Today.DayOfYear + 1)))
             {
                 folder = host.SaveFolder;
                 coins = host.Run(() => host.Game.PlayerData.GetCoins());

@@ -161,6 +161,9 @@ namespace Game.Tests
             using (GameHost host = new GameHost(GameHost.Returning()))
             {
                 WorldScene first = host.StartLevel("A", 1);
+                // Weather types other than rain have no rain emitter; the level goes on.
+                host.Run(() => typeof(WorldScene).GetMethod("CreateWeather", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(first, new object[] { 1 }));
+                host.Frames(3);
                 foreach (string stage in new[] { "A", "B", "C", "D", "E" })
                 {
                     host.Run(() => host.Game.engineContent.LoadLeads(host.Game, false, stage));
@@ -203,11 +206,11 @@ namespace Game.Tests
             }
         }
     
-        private static Soldier Drop(GameHost host, WorldScene scene, int pX, int pY, int pRopeEnd)
+        private static Soldier Drop(GameHost host, WorldScene scene, int pX, int pY, int pRopeEnd, int pSoldierNo = 1, float pDropSpeed = 30)
         {
             return host.Run(() =>
             {
-                Soldier soldier = (Soldier)scene.FinsAvailableSoldierObject(1, 30, false, true, new Vector2(pX, pY), pRopeEnd);
+                Soldier soldier = (Soldier)scene.FinsAvailableSoldierObject(pSoldierNo, pDropSpeed, false, true, new Vector2(pX, pY), pRopeEnd);
                 scene.AddGameObject(soldier);
                 return soldier;
             });
@@ -231,6 +234,24 @@ namespace Game.Tests
                 Assert.False(host.Run(() => soldier.IsDied || soldier.IsNasted || soldier.IsOnGround || soldier.IsForezen));
                 Assert.Same(soldier, Drop(host, scene, 200, 100, 300));
                 Assert.True(host.Run(() => soldier.IsActive && soldier.Life == soldier.TotalLife));
+                // Soldier 1 keeps its own throw interval of 4 or 5 seconds.
+                Assert.InRange(host.Run(() => (float)typeof(Soldier).GetField("MAX_wait_throwTime", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(soldier)), 4f, 5f);
+            }
+        }
+
+        [Fact]
+        public void AHelicopterWithOneRopeLetsItsSoldierDownThatRope()
+        {
+            using (GameHost host = new GameHost(GameHost.Returning()))
+            {
+                WorldScene scene = host.StartLevel("A", 1);
+                Assert.True(host.Run(() =>
+                {
+                    int soldiers = scene.gameObject.Count(o => o is Soldier && o.IsActive);
+                    HelicTransport helicopter = new HelicTransport(host.Game, scene.world, scene, 1, 10, 100);
+                    typeof(HelicTransport).GetMethod("Throw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helicopter, null);
+                    return scene.gameObject.Count(o => o is Soldier && o.IsActive) == soldiers + 1;
+                }));
             }
         }
 
@@ -266,6 +287,14 @@ namespace Game.Tests
                 Assert.InRange(y, 540, 604);
                 host.Frames(40);
                 Assert.True(host.Run(() => falling.IsOnGround && !falling.IsDied && falling.IsActive));
+
+                // A bomb thrower that lands on his parachute before his throw does not shoot.
+                host.Run(() => scene._tempSoldierGameObject.Add(new Soldier(host.Game, scene.world, scene, 3)));
+                Soldier thrower = Drop(host, scene, 100, 380, 390, 3, 200);
+                host.WaitUntil(() => thrower.IsOnGround, 30);
+                host.Frames(120);
+                object sprite = host.Run(() => typeof(Soldier).GetField("spriteSoldier", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(thrower));
+                Assert.NotNull(host.Run(() => sprite.GetType().GetProperty("Animation").GetValue(sprite)));
             }
         }
     }
