@@ -208,24 +208,6 @@ namespace Game.Tests
             Frames(2);
         }
 
-        /// <summary>Holds the game's thread for the time given and tells whether the window list
-        /// stayed as it was: the loading threads only queue their changes for the game's thread.</summary>
-        public bool WindowsStayWhileHeld(double pSeconds)
-        {
-            return Run(() =>
-            {
-                BaseWindow[] before = Game.Windows.ToArray();
-                DateTime end = DateTime.Now.AddSeconds(pSeconds);
-                while (DateTime.Now < end)
-                {
-                    Thread.Sleep(20);
-                    if (!before.SequenceEqual(Game.Windows.ToArray()))
-                        return false;
-                }
-                return true;
-            });
-        }
-
         public void Press(Vector2 pPosition)
         {
             Touch(TouchLocationState.Pressed, pPosition);

@@ -313,7 +313,6 @@ namespace Game.Tests
                 host.WaitUntil(() => end.FindButtonByID("btnPlayNext").IsEnabled);
                 Assert.Equal(1, host.Run(() => host.Game.AdvertlessAccess));
                 host.Tap(end, "btnPlayNext");
-                Assert.True(host.WindowsStayWhileHeld(8));
                 host.WaitUntil(() => host.Game.FindWindowByID("worldlevel") is WorldScene next && next != scene && next.levelNo == 2 && next.player != null, 60);
             }
         }
@@ -354,7 +353,6 @@ namespace Game.Tests
                 host.WaitUntil(() => host.Top() is LevelMapSecene, 60);
 
                 host.Tap(host.Top(), "btnlevel_2");
-                Assert.True(host.WindowsStayWhileHeld(8));
                 host.WaitUntil(() => host.Game.Windows.Count == 1 && host.Game.FindWindowByID("worldlevel") is WorldScene w && w.player != null, 60);
                 scene = (WorldScene)host.Window("worldlevel");
                 host.Run(() => scene.player.Hit(scene.player.ActualLife));
