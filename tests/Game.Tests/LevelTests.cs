@@ -253,6 +253,8 @@ namespace Game.Tests
                 while (host.Run(() => host.Game.PlayerData.Bombs[4]) == before)
                 {
                     Assert.True(DateTime.Now < stop, "No item was won.");
+                    // The soldiers are left alone, so the tank is healed to stay in the level.
+                    host.Run(() => scene.player.ActualLife = scene.player.TotalLife);
                     ChaseAndFire(host, scene, o => o is ItemGift);
                 }
                 host.Release(FireButton);
