@@ -46,10 +46,12 @@ namespace Android.App
                 uiQueue.Enqueue(action);
         }
 
+        /// <summary>Runs the actions queued before this call, once a frame; one queued while they
+        /// run waits for the next frame.</summary>
         public void RunQueuedActions()
         {
             Action action;
-            while (uiQueue.TryDequeue(out action))
+            for (int count = uiQueue.Count; count > 0 && uiQueue.TryDequeue(out action); count--)
                 action();
         }
 
