@@ -49,6 +49,9 @@ namespace Game.Tests
         /// pTarget picks and fires.</summary>
         private static void ChaseAndFire(GameHost host, WorldScene scene, Func<GameObject, bool> pTarget)
         {
+            // These moves come a frame at a time, slower than a hand, and may leave soldiers
+            // alone, so the tank is healed to see the level through.
+            host.Run(() => scene.player.ActualLife = scene.player.TotalLife);
             Vector2 target = host.Run(() =>
             {
                 Vector2 lowest = new Vector2(-1, -1000);
@@ -80,9 +83,6 @@ namespace Game.Tests
                 Assert.True(DateTime.Now < stop, "The level did not end.");
                 if (pWatch != null)
                     pWatch();
-                // These moves come a frame at a time, slower than a hand, so the tank is healed
-                // to see the level through.
-                host.Run(() => scene.player.ActualLife = scene.player.TotalLife);
                 ChaseAndFire(host, scene, o => true);
             }
             host.Release(FireButton);
@@ -256,8 +256,6 @@ namespace Game.Tests
                 while (host.Run(() => host.Game.PlayerData.Bombs[4]) == before)
                 {
                     Assert.True(DateTime.Now < stop, "No item was won.");
-                    // The soldiers are left alone, so the tank is healed to stay in the level.
-                    host.Run(() => scene.player.ActualLife = scene.player.TotalLife);
                     ChaseAndFire(host, scene, o => o is ItemGift);
                 }
                 host.Release(FireButton);
