@@ -39,7 +39,7 @@ namespace Engine
         /// </summary>
         public static Vector2 GetBottomCenter(this Rectangle rect)
         {
-            Vector2 pos = new Vector2(rect.X + rect.Width / 2.0f, (float)rect.Bottom);
+            Vector2 pos = new Vector2(rect.X + rect.Width / 2.0f, rect.Bottom);
             return pos;
         }
 
@@ -51,7 +51,7 @@ namespace Engine
 
         public static Vector2 GetTopLeft(this Rectangle rect)
         {
-            Vector2 pos = new Vector2((float)rect.X, (float)rect.Y);
+            Vector2 pos = new Vector2(rect.X, rect.Y);
             return pos;
         }
     }

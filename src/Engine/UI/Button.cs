@@ -155,7 +155,7 @@ namespace Engine.UI
         /// </summary>
         public void PrepareTexture()
         {
-            Activity ac = (Activity)global::Microsoft.Xna.Framework.Game.Activity;
+            Activity ac = global::Microsoft.Xna.Framework.Game.Activity;
             ac.RunOnUiThread(new Action(() =>
             {
                 Game.GraphicsDevice.Clear(Color.Transparent);

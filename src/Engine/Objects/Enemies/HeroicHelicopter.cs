@@ -97,7 +97,7 @@ namespace Engine.Objects.Enemies
 
             IsActive = false;
             // Hover target x is 30–359 (the upper bound is exclusive) at y 40, in display units.
-            targetPos = new Vector2((float)theScene.random.Next(30, 360), 40);
+            targetPos = new Vector2(theScene.random.Next(30, 360), 40);
             MAX_wait_dropTime = pTotalWait;
             MAX_wait_throwTime = pAttackSpeed;
 
@@ -114,15 +114,15 @@ namespace Engine.Objects.Enemies
                 ScreenAnimation _sa = new ScreenAnimation();
                 // Zoom here is the rope length in pixels. It grows from 0 to a random 220–419 at a
                 // random speed of 100–199, and Draw uses it as the rope's height.
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100,200), IsDone = false });
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100,200), IsDone = false });
                 saRope.Add(_sa);
 
                 _sa = new ScreenAnimation();
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[1], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100, 200), IsDone = false });
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[1], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100, 200), IsDone = false });
                 saRope.Add(_sa);
 
                 _sa = new ScreenAnimation();
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[2], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100, 200), IsDone = false});
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[2], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100, 200), IsDone = false});
                 saRope.Add(_sa);
 
             }
@@ -135,11 +135,11 @@ namespace Engine.Objects.Enemies
                 acontainer.Add(new AnimationObjectContainer() { Zoom = 0.0f });
 
                 ScreenAnimation _sa = new ScreenAnimation();
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100, 200), IsDone = false });
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100, 200), IsDone = false });
                 saRope.Add(_sa);
 
                 _sa = new ScreenAnimation();
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[1], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100, 200), IsDone = false });
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[1], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100, 200), IsDone = false });
                 saRope.Add(_sa);
             }
             else if (pRopeCnt == 1)
@@ -149,7 +149,7 @@ namespace Engine.Objects.Enemies
                 acontainer.Add(new AnimationObjectContainer() { Zoom = 0.0f });
 
                 ScreenAnimation _sa = new ScreenAnimation();
-                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2((float)theScene.random.Next(220, 420), 0), Speed = (float)theScene.random.Next(100, 200), IsDone = false });
+                _sa.Elements.Add(new AnimElement() { Elemement = acontainer[0], AnimationType = enumAnimType.atZoomOut, StartPos = Vector2.Zero, EndPos = new Vector2(theScene.random.Next(220, 420), 0), Speed = theScene.random.Next(100, 200), IsDone = false });
                 saRope.Add(_sa);
             }
 
@@ -261,7 +261,7 @@ namespace Engine.Objects.Enemies
 
                 // Random.Next excludes the upper bound, so x falls in [X-50, X+9] and y in [Y-50,
                 // Y-1] around the body in display units.
-                pos_kill = new Vector2((float)theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.X) - 50, (int)ConvertUnits.ToDisplayUnits(body.Position.X) + 10),
+                pos_kill = new Vector2(theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.X) - 50, (int)ConvertUnits.ToDisplayUnits(body.Position.X) + 10),
                                              theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.Y) - 50, (int)ConvertUnits.ToDisplayUnits(body.Position.Y)));
             }
             else
@@ -340,7 +340,7 @@ namespace Engine.Objects.Enemies
                     // the helicopter leaves the top of the screen.
                     if (spriteKill.IsAnimationComplete == true)
                     {
-                        pos_kill = new Vector2((float)theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.X) - 50, (int)ConvertUnits.ToDisplayUnits(body.Position.X) + 10),
+                        pos_kill = new Vector2(theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.X) - 50, (int)ConvertUnits.ToDisplayUnits(body.Position.X) + 10),
                                                  theScene.random.Next((int)ConvertUnits.ToDisplayUnits(body.Position.Y) - 60, (int)ConvertUnits.ToDisplayUnits(body.Position.Y)));
 
                         spriteKill.IsAnimationComplete = false;

@@ -40,8 +40,8 @@ namespace Engine.Objects.Enemies
         {
             get
             {
-                int left = (int)Math.Round((double)(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X));
-                int top = (int)Math.Round((double)(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y));
+                int left = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X);
+                int top = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y);
                 return new Rectangle(left, top - idleAnimation.Texture.Height / 2, (int)(idleAnimation.Texture.Height * TotalLife / TotalLife), 6);
             }
         }
@@ -50,8 +50,8 @@ namespace Engine.Objects.Enemies
         {
             get
             {
-                int left = (int)Math.Round((double)(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X));
-                int top = (int)Math.Round((double)(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y));
+                int left = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X);
+                int top = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y);
                 return new Rectangle(left + 1, top - idleAnimation.Texture.Height / 2 + 1, (int)(idleAnimation.Texture.Height * Life / TotalLife) - 1, 4);
             }
         }

@@ -85,10 +85,10 @@ namespace Engine.Objects.Player {
 					useSpriteAnimation = true;
 
 					spriteBall.PlayAnimation(theGame.engineContent.FindAnimationByID("iceball"));
-					origin = new Vector2((float)spriteBall.Animation.Texture.Height / 2.0f, (float)spriteBall.Animation.Texture.Height / 2.0f);
+					origin = new Vector2(spriteBall.Animation.Texture.Height / 2.0f, spriteBall.Animation.Texture.Height / 2.0f);
 
 					sprite.PlayAnimation(theGame.engineContent.FindAnimationByID("iceboom"));
-					originbomb = new Vector2((float)sprite.Animation.Texture.Height * 1f / 2.0f, (float)sprite.Animation.Texture.Height * 1.5f / 2.0f);
+					originbomb = new Vector2(sprite.Animation.Texture.Height * 1f / 2.0f, sprite.Animation.Texture.Height * 1.5f / 2.0f);
 					zoom_boom = 1.5f;
 					// The ice ball deals no damage; it only freezes.
 					damage = 0;
@@ -96,10 +96,10 @@ namespace Engine.Objects.Player {
 				else if (pItemInx == 5) {
 					useSpriteAnimation = true;
 					spriteBall.PlayAnimation(theGame.engineContent.FindAnimationByID("fireball"));
-					origin = new Vector2((float)spriteBall.Animation.Texture.Height / 2.0f, (float)spriteBall.Animation.Texture.Height / 2.0f);
+					origin = new Vector2(spriteBall.Animation.Texture.Height / 2.0f, spriteBall.Animation.Texture.Height / 2.0f);
 					zoom_boom = 1.5f;
 					sprite.PlayAnimation(theGame.engineContent.FindAnimationByID("fireboom"));
-					originbomb = new Vector2((float)sprite.Animation.Texture.Height * 1f / 2.0f, (float)sprite.Animation.Texture.Height * 1.5f / 2.0f);
+					originbomb = new Vector2(sprite.Animation.Texture.Height * 1f / 2.0f, sprite.Animation.Texture.Height * 1.5f / 2.0f);
 					// The fireball's 480 px burn zone is centred on where it lands.
 					effectArea = 480;
 					damage = 0.5f;
@@ -142,11 +142,11 @@ namespace Engine.Objects.Player {
 				if (pItemInx == 8) {
 					zoom_boom = 6f;
 					sprite.PlayAnimation(theGame.engineContent.FindAnimationByID("nuke"));
-					originbomb = new Vector2((float)sprite.Animation.Texture.Height / 2.0f, (float)sprite.Animation.Texture.Height * 1.6f / 2.0f);
+					originbomb = new Vector2(sprite.Animation.Texture.Height / 2.0f, sprite.Animation.Texture.Height * 1.6f / 2.0f);
 				}
 				else {
 					sprite.PlayAnimation(theGame.engineContent.FindAnimationByID("bombexplosion"));
-					originbomb = new Vector2((float)sprite.Animation.Texture.Height / 2.0f, (float)sprite.Animation.Texture.Height / 2.0f);
+					originbomb = new Vector2(sprite.Animation.Texture.Height / 2.0f, sprite.Animation.Texture.Height / 2.0f);
 				}
 			}
 			// Only the fireball uses the 20 flame players; the fire bottle draws spriteFire three
@@ -157,7 +157,7 @@ namespace Engine.Objects.Player {
 				}
 			}
 			spriteFire.PlayAnimation(theGame.engineContent.FindAnimationByID("fire"));
-			originfire = new Vector2((float)spriteFire.Animation.Texture.Height / 2.0f, (float)spriteFire.Animation.Texture.Height / 2.0f);
+			originfire = new Vector2(spriteFire.Animation.Texture.Height / 2.0f, spriteFire.Animation.Texture.Height / 2.0f);
 		}
 
 		/// <summary>

@@ -156,7 +156,7 @@ namespace Engine.Objects.Player
                 currentPos = rocketToPlane * (metreadvancedconst * t);
                 body.Position += ConvertUnits.ToSimUnits(currentPos);
                 // The sprite is turned to face the direction of travel.
-                body.Rotation = (float)Math.Atan2((double)rocketToPlane.Y, (double)rocketToPlane.X);
+                body.Rotation = (float)Math.Atan2(rocketToPlane.Y, rocketToPlane.X);
                 // The trail is emitted at a fixed (5, -4) pixel offset from the body centre.
                 particles.EmitterLocation = ConvertUnits.ToDisplayUnits(new Vector2(body.Position.X, body.Position.Y)) + new Vector2(5, -4);
                 particles.Update();
@@ -222,7 +222,7 @@ namespace Engine.Objects.Player
             {
                 if (pScene.gameObject[i] != null)
                 {
-                    GameObject pGameObject = (GameObject)pScene.gameObject[i];
+                    GameObject pGameObject = pScene.gameObject[i];
                     if (!pGameObject.IsNasted && !pGameObject.IsDied)
                     {
                         if (pGameObject is Enemies.Plane || pGameObject is Enemies.HelicTransport)

@@ -49,8 +49,8 @@ namespace Engine.Objects.Player {
 
 		private Rectangle lifebarBackBounds {
 			get {
-				int x = (int)Math.Round((float)(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X));
-				int y = (int)Math.Round((float)(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y));
+				int x = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X);
+				int y = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y);
 				// TotalLife / TotalLife is 1, so the back bar always spans the full idle texture
 				// height. It sits half a texture height above the sprite's top-left corner.
 				return new Rectangle(x, y - idleAnimation.Texture.Height / 2, (int)(idleAnimation.Texture.Height * TotalLife / TotalLife), 6);
@@ -59,8 +59,8 @@ namespace Engine.Objects.Player {
 
 		private Rectangle lifebarBounds {
 			get {
-				int x = (int)Math.Round((float)(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X));
-				int y = (int)Math.Round((float)(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y));
+				int x = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.X) - origin.X);
+				int y = (int)Math.Round(ConvertUnits.ToDisplayUnits(body.Position.Y) - origin.Y);
 				// The fill scales with remaining life and is inset one pixel inside the back bar.
 				// For example, a height of 40 at Life 20 of 40 gives 40 * 20 / 40 - 1 = 19 pixels.
 				return new Rectangle(x + 1, y - idleAnimation.Texture.Height / 2 + 1, (int)(idleAnimation.Texture.Height * Life / TotalLife) - 1, 4);
@@ -96,7 +96,7 @@ namespace Engine.Objects.Player {
 			dieAnimation = theGame.engineContent.FindAnimationByID("die");
 			// Both axes use the texture height, so the sprite is centred on a height-by-height
 			// box.
-			origin = new Vector2((float)idleAnimation.Texture.Height / 2.0f, (float)idleAnimation.Texture.Height / 2.0f);
+			origin = new Vector2(idleAnimation.Texture.Height / 2.0f, idleAnimation.Texture.Height / 2.0f);
 			// The death animation is drawn at scale 2, so its origin is doubled to match.
 			origindie = new Vector2((float)dieAnimation.Texture.Height * 2 / 2.0f, (float)dieAnimation.Texture.Height * 2 / 2.0f);
 			_sprite.PlayAnimation(idleAnimation);
