@@ -191,12 +191,12 @@ namespace Engine
                 // run, which can be after the textures below and after this method returns.
                 Game.Activity.RunOnUiThread(delegate
                 {
-                    Texture2D icetex = theGame.Content.Load<Texture2D>(@"Backgrounds/title");
+                    Texture2D titleTexture = theGame.Content.Load<Texture2D>(@"Backgrounds/title");
                     // Object initializer members are assigned in the order written. Vertics is
                     // computed first, and Origin is then read from the camera as it stands right
                     // after that call. Each entry keeps the origin value from its own moment, not
                     // a shared live reference to the camera.
-                    verticies.Add(new VerticiesContentClass() { ID = "title", Vertics = PhysicHelper.GetVercitiesFromImage(icetex, 1.0f), Origin = Camera.Instance.CompoundPolygonOrigin });
+                    verticies.Add(new VerticiesContentClass() { ID = "title", Vertics = PhysicHelper.GetVercitiesFromImage(titleTexture, 1.0f), Origin = Camera.Instance.CompoundPolygonOrigin });
 
                     // These sounds are registered only inside the delegate, so
                     // FindSoundById("snd_click") can return null until the delegate has run. The
@@ -755,7 +755,6 @@ namespace Engine
                         tex.Texture.Dispose();
                     }
                     tex.Texture = null;
-                    tex = null;
                 }
             }
             textures.Clear();
@@ -775,7 +774,6 @@ namespace Engine
                         sfx.SoundEffect.Dispose();
                     }
                     sfx.SoundEffect = null;
-                    sfx = null;
                 }
             }
             soundEffects.Clear();

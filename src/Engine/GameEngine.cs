@@ -67,13 +67,13 @@ namespace Engine
 		public GameEngine()
 		{
 			graphics = new GraphicsDeviceManager(this);
-			base.Content.RootDirectory = "Content";
+			Content.RootDirectory = "Content";
 			graphics.PreferMultiSampling = true;
 			graphics.SynchronizeWithVerticalRetrace = false;
 			graphics.IsFullScreen = true;
 			// A fixed step of 25 ms gives 40 Update calls per second.
-			base.TargetElapsedTime = TimeSpan.FromMilliseconds(25.0);
-			base.IsFixedTimeStep = true;
+			TargetElapsedTime = TimeSpan.FromMilliseconds(25.0);
+			IsFixedTimeStep = true;
 			graphics.SupportedOrientations = (DisplayOrientation.Portrait | DisplayOrientation.PortraitDown);
 		}
 
@@ -84,20 +84,20 @@ namespace Engine
 
 		protected override void LoadContent()
 		{
-			spriteBatch = new SpriteBatch(base.GraphicsDevice);
+			spriteBatch = new SpriteBatch(GraphicsDevice);
 			// For a 1080x1920 back buffer, x = 1080/480 = 2.25 and y = 1920/800 = 2.4. The scale
 			// is not uniform when the aspect ratio differs from 480x800.
-			float x = (float)base.GraphicsDevice.PresentationParameters.BackBufferWidth / baseScreenSize.X;
-			float y = (float)base.GraphicsDevice.PresentationParameters.BackBufferHeight / baseScreenSize.Y;
+			float x = GraphicsDevice.PresentationParameters.BackBufferWidth / baseScreenSize.X;
+			float y = GraphicsDevice.PresentationParameters.BackBufferHeight / baseScreenSize.Y;
 			screenScalingFactor = new Vector3(x, y, 1f);
-			Camera.Instance.Zoom = (float)graphics.PreferredBackBufferHeight / baseScreenSize.Y;
-			Camera.Instance.Zoomx = (float)graphics.PreferredBackBufferWidth / baseScreenSize.X;
+			Camera.Instance.Zoom = graphics.PreferredBackBufferHeight / baseScreenSize.Y;
+			Camera.Instance.Zoomx = graphics.PreferredBackBufferWidth / baseScreenSize.X;
 			globalTransformation = Matrix.CreateScale(screenScalingFactor);
 			gameSetting = new GameSettings(this);
 			gameSetting.LoadSettings();
 			PlayerData.GetData();
 			engineContent = new EngineContentClass();
-			songMusic = base.Content.Load<Song>("Sounds/music");
+			songMusic = Content.Load<Song>("Sounds/music");
 			// Runs on the calling thread before the worker starts, so it finishes before the
 			// loading window looks up its textures.
 			engineContent.LoadLeads(this, true, "");
@@ -154,8 +154,7 @@ namespace Engine
 			gamePadState = GamePad.GetState(PlayerIndex.One);
 			touchState = TouchPanel.GetState();
 			// True when space, pad button A or any touch is down this frame.
-			bool tempVarObj0 = keyboardState.IsKeyDown(Keys.Space) || gamePadState.IsButtonDown(Buttons.A) || touchState.AnyTouch();
-			wasContinuePressed = tempVarObj0;
+			wasContinuePressed = keyboardState.IsKeyDown(Keys.Space) || gamePadState.IsButtonDown(Buttons.A) || touchState.AnyTouch();
 		}
 
 		/// <summary>
@@ -282,7 +281,7 @@ namespace Engine
 			{
 				if (Windows[i] != null && Windows[i].IsEnabled && Windows[i].IsDoUpdate)
 				{
-					Windows[i].Update(gameTime, keyboardState, gamePadState, touchState, base.Window.CurrentOrientation);
+					Windows[i].Update(gameTime, keyboardState, gamePadState, touchState, Window.CurrentOrientation);
 				}
 			}
 			base.Update(gameTime);
@@ -301,7 +300,7 @@ namespace Engine
 		protected override void Draw(GameTime gameTime)
 		{
 			// Draw straight to the back buffer.
-			base.GraphicsDevice.SetRenderTarget(null);
+			GraphicsDevice.SetRenderTarget(null);
 			// Later windows in the list are drawn over earlier ones.
 			for (int i = 0; i < Windows.Count; i++)
 			{

@@ -79,10 +79,10 @@ namespace Engine.Objects
 
         public void Update(GameTime gameTime)
         {
-            float n = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // AttackTime is how long a wave lasts; when it runs out, the next wave starts with
             // fresh timers. After the last wave IsComplete is set and nothing more drops.
-            waitWaveTime = Math.Max(0f, waitWaveTime - n);
+            waitWaveTime = Math.Max(0f, waitWaveTime - elapsed);
             if (waitWaveTime <= 0)
             {
                 if (ActiveWaveIndex + 1 <= Waves.Count - 1)
@@ -101,7 +101,7 @@ namespace Engine.Objects
 
             // The first drop of a wave comes one interval after it starts. For example, AttackTime
             // 10 and DropPerSecond 2 give about five drops. An interval of 0 drops every frame.
-            waitDropTime = Math.Max(0f, waitDropTime - n);
+            waitDropTime = Math.Max(0f, waitDropTime - elapsed);
             if (waitDropTime <= 0)
             {
                 if (Waves[ActiveWaveIndex].ObjectType == "S")

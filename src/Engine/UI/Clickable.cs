@@ -114,13 +114,13 @@ namespace Engine.UI
         public bool CheckHandleInput(Vector2 pPosition)
         {
             // Convert the finger position on the screen to world space
-            var position = Convert.ToInt32(pPosition.X / Engine.Camera.Instance.Zoomx);
+            var positionX = Convert.ToInt32(pPosition.X / Engine.Camera.Instance.Zoomx);
             // Example: a touch at (400, 300) with Zoomx 2 and Zoom 1.5 is tested at (200, 200).
-            var position1 = Convert.ToInt32(pPosition.Y / Engine.Camera.Instance.Zoom);
+            var positionY = Convert.ToInt32(pPosition.Y / Engine.Camera.Instance.Zoom);
 
             // The touch is a 10x10 box centred on the point, so a finger up to 5 units outside the
             // rectangle still hits it.
-            if (localRectangle.Intersects(new Rectangle(position - 5, position1 - 5, 10, 10)))
+            if (localRectangle.Intersects(new Rectangle(positionX - 5, positionY - 5, 10, 10)))
             {
                 isTouching = true;
             }

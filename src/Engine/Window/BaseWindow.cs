@@ -69,8 +69,7 @@ namespace Engine.Window
 		{
 			// Returns null when no button has this ID. With duplicate IDs the first one in the
 			// list wins.
-			DrawableGameComponent drawableGameComponent = UIComponents.Find((DrawableGameComponent x) => (x as Button).ID == id);
-			return drawableGameComponent as Button;
+			return UIComponents.Find(x => (x as Button).ID == id) as Button;
 		}
 
 		public Button AddUIButtonComponent(Button pButton)
@@ -101,17 +100,16 @@ namespace Engine.Window
 				}
 			}
 			// Touches come from the state the engine read in HandleInput earlier in this frame.
-			TouchCollection touchState2 = theGame.touchState;
-			if (touchState2.Count > 0)
+			TouchCollection touches = theGame.touchState;
+			if (touches.Count > 0)
 			{
-				for (int j = 0; j < touchState2.Count; j++)
+				for (int j = 0; j < touches.Count; j++)
 				{
-					TouchLocation touchLocation = touchState2[j];
+					TouchLocation touchLocation = touches[j];
 					// Only Pressed and Moved touches reach the buttons. Released and Invalid ones
 					// are skipped.
 					if (touchLocation.State != TouchLocationState.Moved)
 					{
-						touchLocation = touchState2[j];
 						if (touchLocation.State != TouchLocationState.Pressed)
 						{
 							continue;
@@ -121,7 +119,7 @@ namespace Engine.Window
 					{
 						if ((UIComponents[k] as Button).IsVisible && (UIComponents[k] as Button).IsEnabled)
 						{
-							(UIComponents[k] as Button).CheckHandleInput(touchState2[j].Position);
+							(UIComponents[k] as Button).CheckHandleInput(touches[j].Position);
 						}
 					}
 				}
@@ -177,15 +175,15 @@ namespace Engine.Window
 		{
 			// Set first so Update and DrawScreen return at once from here on.
 			IsDisposing = true;
-			bool flag = true;
-			while (flag)
+			bool isEmptying = true;
+			while (isEmptying)
 			{
-				flag = false;
+				isEmptying = false;
 				if (UIComponents.Count <= 0)
 				{
 					continue;
 				}
-				flag = true;
+				isEmptying = true;
 				if (UIComponents[0] == null)
 				{
 					break;
@@ -202,7 +200,6 @@ namespace Engine.Window
 				{
 				};
 				button.Dispose();
-				button = null;
 			}
 		}
 	}

@@ -29,15 +29,15 @@ namespace Engine.Window
 		/// <summary>
 		/// Spinner position in 480x800 virtual coordinates.
 		/// </summary>
-		private Vector2 v = new Vector2(210f, 300f);
+		private Vector2 spinnerPosition = new Vector2(210f, 300f);
 
 		/// <summary>
-		/// Text band 40 pixels high at y 390 across the 480-wide screen. r2 is the same band moved
+		/// Text band 40 pixels high at y 390 across the 480-wide screen. textShadowBounds is the same band moved
 		/// one pixel right and down for the shadow.
 		/// </summary>
-		private Rectangle r = new Rectangle(0, 390, 480, 40);
+		private Rectangle textBounds = new Rectangle(0, 390, 480, 40);
 
-		private Rectangle r2 = new Rectangle(1, 391, 480, 40);
+		private Rectangle textShadowBounds = new Rectangle(1, 391, 480, 40);
 
 		public string MessageString = "";
 
@@ -60,11 +60,11 @@ namespace Engine.Window
 			// The global transformation lets every position below use 480x800 virtual coordinates.
 			spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, theGame.globalTransformation);
 			spriteBatch.Draw(backgrTexture, Vector2.Zero, Color.White);
-			animPlayer.Draw(gameTime, spriteBatch, v, SpriteEffects.None, 0.6f, 0f, Vector2.Zero, Color.White);
+			animPlayer.Draw(gameTime, spriteBatch, spinnerPosition, SpriteEffects.None, 0.6f, 0f, Vector2.Zero, Color.White);
 			if (!string.IsNullOrEmpty(MessageString))
 			{
-				DrawingTools.DrawString(spriteBatch, theGame.engineContent.FindSpriteFontByID("Impact_52"), MessageString, r2, Alignment.Center, Color.Black, 0.8f);
-				DrawingTools.DrawString(spriteBatch, theGame.engineContent.FindSpriteFontByID("Impact_52"), MessageString, r, Alignment.Center, Color.White, 0.8f);
+				DrawingTools.DrawString(spriteBatch, theGame.engineContent.FindSpriteFontByID("Impact_52"), MessageString, textShadowBounds, Alignment.Center, Color.Black, 0.8f);
+				DrawingTools.DrawString(spriteBatch, theGame.engineContent.FindSpriteFontByID("Impact_52"), MessageString, textBounds, Alignment.Center, Color.White, 0.8f);
 			}
 			if (isShowMessages)
 			{

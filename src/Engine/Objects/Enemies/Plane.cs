@@ -102,8 +102,8 @@ namespace Engine.Objects.Enemies
 			idleAnimation  = pTheGame.engineContent.FindAnimationByID(string.Format("plane_{0}_idle",planeno));
 			dieAnimation = pTheGame.engineContent.FindAnimationByID("die");
 
-			VerticiesContentClass vv = theGame.engineContent.FindVerticesById(string.Format("plane_{0}_idle", planeno));
-			body = Farseer.PhysicHelper.CreateBodyFromVertices(pWorld,vv.Vertics,1.0f);
+			VerticiesContentClass vertices = theGame.engineContent.FindVerticesById(string.Format("plane_{0}_idle", planeno));
+			body = Farseer.PhysicHelper.CreateBodyFromVertices(pWorld,vertices.Vertics,1.0f);
 			// A kinematic body moves only by the velocity Update sets, not by forces.
 			// FixedRotation keeps body.Rotation at its start value for Fire's direction.
 			body.BodyType = BodyType.Kinematic;
@@ -688,7 +688,7 @@ namespace Engine.Objects.Enemies
 			}
 			else
 			{
-				float f = (float)gameTime.ElapsedGameTime.TotalSeconds;
+				float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
 				if(!sa_lifebarvisible.IsAnimationComplete)
 					sa_lifebarvisible.Update(gameTime);
@@ -697,7 +697,7 @@ namespace Engine.Objects.Enemies
 
 				if(wait_hitlifebar > 0)
 				{
-					wait_hitlifebar = Math.Max(0,wait_hitlifebar-f);
+					wait_hitlifebar = Math.Max(0,wait_hitlifebar-elapsed);
 					if(wait_hitlifebar <= 0)
 					{
 					   // When the visible period ends, Zoom is pinned to its full value of 0.7 so
@@ -709,8 +709,8 @@ namespace Engine.Objects.Enemies
 				}
 				if(wait_hittime > 0)
 				{
-					wait_hittime = Math.Max(0,wait_hittime-f);
-					wait_hitsteptime = Math.Max(0,wait_hitsteptime-f);
+					wait_hittime = Math.Max(0,wait_hittime-elapsed);
+					wait_hitsteptime = Math.Max(0,wait_hitsteptime-elapsed);
 					if(wait_hitsteptime <= 0)
 					{
 						wait_hitsteptime = 0.06f;
@@ -790,7 +790,7 @@ namespace Engine.Objects.Enemies
 						// follow-up window is chosen, and one volley fires at once.
 						if(wait_fireReloadTime > 0)
 						{
-							wait_fireReloadTime = Math.Max(0,wait_fireReloadTime-f);
+							wait_fireReloadTime = Math.Max(0,wait_fireReloadTime-elapsed);
 							if(wait_fireReloadTime <= 0)
 							{
 								wait_fireReloadTime =  MAX_wait_fireReloadTime;
@@ -854,10 +854,10 @@ namespace Engine.Objects.Enemies
 						// exactly one extra volley.
 						if(wait_firewaitperiod > 0)
 						{
-							wait_firewaitperiod = Math.Max(0,wait_firewaitperiod-f);
+							wait_firewaitperiod = Math.Max(0,wait_firewaitperiod-elapsed);
 							if(wait_fireTime > 0)
 							{
-								wait_fireTime = Math.Max(0,wait_fireTime-f);
+								wait_fireTime = Math.Max(0,wait_fireTime-elapsed);
 								if(wait_fireTime <= 0)
 								{
 									wait_fireTime =  0.5f;
@@ -871,7 +871,7 @@ namespace Engine.Objects.Enemies
 					{
 						if(wait_throwTime > 0)
 						{
-							wait_throwTime = Math.Max(0,wait_throwTime-f);
+							wait_throwTime = Math.Max(0,wait_throwTime-elapsed);
 							if(wait_throwTime <= 0)
 							{
 								Throw();

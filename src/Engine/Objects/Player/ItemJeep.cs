@@ -87,8 +87,8 @@ namespace Engine.Objects.Player
             origin = new Vector2(texture_jeep.Width / 2f, texture_jeep.Height / 2f);
             originw = new Vector2(texture_wheel.Width / 2f, texture_wheel.Height / 2f);
 
-            VerticiesContentClass vcc = theGame.engineContent.FindVerticesById("jeep");
-            body = PhysicHelper.CreateBodyFromVertices(pWorld, vcc.Vertics, 1);
+            VerticiesContentClass vertices = theGame.engineContent.FindVerticesById("jeep");
+            body = PhysicHelper.CreateBodyFromVertices(pWorld, vertices.Vertics, 1);
             body.BodyType = BodyType.Dynamic;
             body.Restitution = 0.2f;
             body.Friction = 0.5f;
@@ -99,8 +99,8 @@ namespace Engine.Objects.Player
             // CCD is skipped against every Cat2 body, which includes this jeep's own wheels.
             body.IgnoreCCDWith = Category.Cat2;
 
-            vcc = theGame.engineContent.FindVerticesById("jwheel");
-            wheel1 = PhysicHelper.CreateBodyFromVertices(pWorld, vcc.Vertics, 1);
+            vertices = theGame.engineContent.FindVerticesById("jwheel");
+            wheel1 = PhysicHelper.CreateBodyFromVertices(pWorld, vertices.Vertics, 1);
             wheel1.BodyType = BodyType.Dynamic;
             wheel1.Restitution = 0.2f;
             wheel1.Friction = 0.5f;
@@ -109,7 +109,7 @@ namespace Engine.Objects.Player
             wheel1.Position = ConvertUnits.ToSimUnits(new Vector2(pPosition.X - 36, pPosition.Y + 14));
             wheel1.CollisionCategories = Category.Cat2;
 
-            wheel2 = PhysicHelper.CreateBodyFromVertices(pWorld, vcc.Vertics, 1);
+            wheel2 = PhysicHelper.CreateBodyFromVertices(pWorld, vertices.Vertics, 1);
             wheel2.BodyType = BodyType.Dynamic;
             wheel2.Restitution = 0.2f;
             wheel2.Friction = 0.5f;

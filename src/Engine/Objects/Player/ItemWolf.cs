@@ -119,7 +119,7 @@ namespace Engine.Objects.Player
         {
             if (!IsNasted)
             {
-                float n = (float)gameTime.ElapsedGameTime.TotalSeconds;
+                float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                 // This runs once when the mode ends: the wolf heads right to x = 500 and vanishes
                 // there. Only the rightward run branch checks isexit, which holds because exit
@@ -138,7 +138,7 @@ namespace Engine.Objects.Player
                     // while idle or walking. After 5 s a new wander target in 40..399 is picked.
                     if (idletime>0)
                     {
-                        idletime=Math.Max(0f,idletime-n);
+                        idletime=Math.Max(0f,idletime-elapsed);
                         if (idletime <= 0)
                         {
                             idletime = 5;
@@ -165,7 +165,7 @@ namespace Engine.Objects.Player
                         // Run speed is 90 px/s, about 1.5 px per frame at 60 fps, and walking is
                         // 20 px/s. Arrival uses >= or <=, so overshooting by part of a step still
                         // counts.
-                        Position += new Vector2(90 * n, 0);
+                        Position += new Vector2(90 * elapsed, 0);
                         if (Position.X >= aimx)
                         {
                             if ((isexit))
@@ -188,7 +188,7 @@ namespace Engine.Objects.Player
                     }
                     else
                     {
-                        Position += new Vector2(-90 * n, 0);
+                        Position += new Vector2(-90 * elapsed, 0);
                         if (Position.X <= aimx)
                         {
                             if (targetSoldier != null)
@@ -206,7 +206,7 @@ namespace Engine.Objects.Player
                 {
                     if (sp == SpriteEffects.None)
                     {
-                        Position += new Vector2(20 * n, 0);
+                        Position += new Vector2(20 * elapsed, 0);
                         if (Position.X >= aimx)
                         {
                             if (targetSoldier != null)
@@ -221,7 +221,7 @@ namespace Engine.Objects.Player
                     }
                    else
                     {
-                        Position += new Vector2(-20 * n, 0);
+                        Position += new Vector2(-20 * elapsed, 0);
                         if (Position.X <= aimx)
                         {
                             if (targetSoldier != null)
