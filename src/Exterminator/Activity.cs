@@ -35,12 +35,12 @@ namespace Exterminator
             GooglePlay.Ads.Request("show");
         }
 
-        public void HideAdd()
+        public void HideAd()
         {
             GooglePlay.Ads.Request("hide");
         }
 
-        public void RefreshAdd()
+        public void RefreshAd()
         {
             GooglePlay.Ads.Request("refresh");
         }

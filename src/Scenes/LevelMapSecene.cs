@@ -377,7 +377,7 @@ namespace Scenes
 				_isopenanimation = false;
 			};
 
-			(theGame.activity as Activity).HideAdd ();
+			(theGame.activity as Activity).HideAd ();
 
 			anContainer_bc = new AnimationObjectContainer ();
 			anContainer_bc.Pos = new Vector2 (310, 730);
@@ -512,7 +512,7 @@ namespace Scenes
     {
 			// The ad is refreshed only for players without a purchase.
 			if (!theGame.PlayerData.IsHasPurchase) {
-				(theGame.activity as Activity).RefreshAdd ();
+				(theGame.activity as Activity).RefreshAd ();
 			}
       DeactivateWindow(false);
       theGame.engineContent.DisposeAll();
@@ -529,7 +529,7 @@ namespace Scenes
 				theGame.texture_hudlevel = theGame.engineContent.FindTexureByID ("hud_level");
 				Game.Activity.RunOnUiThread(new Action(() => {
 					theGame.Windows.Add (new Scenes.WorldScene (theGame, theServiceProvide, stagename, leveln) { ID = "worldlevel", Data = this });
-					(theGame.activity as Activity).HideAdd ();
+					(theGame.activity as Activity).HideAd ();
 				}));
 				GC.Collect ();
 				// Queued after the scene, so the loader goes only once the scene is in the list.

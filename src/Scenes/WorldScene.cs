@@ -972,7 +972,7 @@ namespace Scenes
             else
             {
                 if (!theGame.PlayerData.IsHasPurchase)
-                    ((Exterminator.Activity)theGame.activity).RefreshAdd();
+                    ((Exterminator.Activity)theGame.activity).RefreshAd();
 
                 string stagename = stageNo;
                 int leveln = levelNo + 1;
@@ -1011,7 +1011,7 @@ namespace Scenes
                         // The new scene is created on the UI thread after the worker has loaded
                         // the next stage's content.
                         theGame.Windows.Add(new WorldScene(theGame, theServiceProvide, stagename, leveln) { ID = "worldlevel", Data = this });
-                        ((Exterminator.Activity)theGame.activity).HideAdd();
+                        ((Exterminator.Activity)theGame.activity).HideAd();
                     });
                     GC.Collect();
                     // Queued after the scene, so the loader goes only once the scene is in the list.
@@ -1883,7 +1883,7 @@ namespace Scenes
             GC.Collect();
             CreateLevel();
 
-            ((Exterminator.Activity)theGame.activity).HideAdd();
+            ((Exterminator.Activity)theGame.activity).HideAd();
         }
         #endregion
         /// <summary>

@@ -90,7 +90,7 @@ namespace Scenes.Windows
 			#region restart level
 			this.FindButtonByID("btnRestart").OnClick += (s, e) =>
 			{
-				(theGame.activity as Exterminator.Activity).HideAdd();
+				(theGame.activity as Exterminator.Activity).HideAd();
 				theScene.ResetGame();
 			};
 			#endregion
@@ -296,7 +296,7 @@ namespace Scenes.Windows
 			// Players with a purchase get no ad refresh.
 			if (!theGame.PlayerData.IsHasPurchase)
 			{ 
-				(theGame.activity as Exterminator.Activity).RefreshAdd();
+				(theGame.activity as Exterminator.Activity).RefreshAd();
 			}
 
 			// Texture id depends on the language setting, e.g. "c_" plus the language code.

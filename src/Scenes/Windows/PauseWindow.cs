@@ -96,7 +96,7 @@ namespace Scenes.Windows
             // again.
             FindButtonByID("btnPlayNext").OnClick += delegate(object s, EventArgs e)
             {
-                ((Exterminator.Activity) theGame.activity).HideAdd();
+                ((Exterminator.Activity) theGame.activity).HideAd();
                 IsEnabled   = false;
                 IsDoUpdate  = false;
                 IsVisible   = false;
@@ -121,7 +121,7 @@ namespace Scenes.Windows
             // whether or not one was refreshed.
             if (!theGame.PlayerData.IsHasPurchase)
             {
-                ((Exterminator.Activity)theGame.activity).RefreshAdd();
+                ((Exterminator.Activity)theGame.activity).RefreshAd();
             }
 
             // The steps are cleared before being queued again. Without this, each reopen would
