@@ -411,7 +411,7 @@ namespace Scenes
         iscontinue = false;
         for (int i = 0; i < UIComponents.Count; i++)
         {
-          Button dummyButton = (Button)(object)UIComponents[i];
+          Button dummyButton = (Button)UIComponents[i];
           if (dummyButton.Data != null && dummyButton.Data.ToString() == "X")
           {
             iscontinue = true;

@@ -306,7 +306,7 @@ namespace Scenes
                         // Ammo costs (index + 1) * 75 coins for 20 rounds. For example, turret
                         // index 2 costs 225 coins. The draw handler shows the same formula, so
                         // change both together.
-                        if (theGame.PlayerData.GetCoins() >= ((int)(tindex + 1) * 75))
+                        if (theGame.PlayerData.GetCoins() >= ((tindex + 1) * 75))
                         {
                             theGame.PlaySound(snd);
                             t.Amount += 20;
@@ -314,7 +314,7 @@ namespace Scenes
                             // example, 490 rounds plus 20 is clamped to 500.
                             if (t.Amount > 500)
                                 t.Amount = 500;
-                            theGame.PlayerData.DecreaseCoins(((int)(tindex + 1) * 75));
+                            theGame.PlayerData.DecreaseCoins(((tindex + 1) * 75));
                             theGame.PlayerData.SetData();
                             theGame.PlayerData.GetData();
                             this.PrepareTurrets();
@@ -556,12 +556,12 @@ namespace Scenes
                 //Draw Level
                 for (int j=0;j<6;j++)
                 {
-                    spriteBatch.Draw(texture_levelbare, new Vector2((int)(j * 12) + 335, y + 10), null,Color.White*.8f, 
+                    spriteBatch.Draw(texture_levelbare, new Vector2(j * 12 + 335, y + 10), null,Color.White*.8f, 
                         0f, Vector2.Zero, .3f, SpriteEffects.None, 0);
                 }
                 for (int j = 0; j < theGame.PlayerData.Turrets[i].Level; j++)
                 {
-                    spriteBatch.Draw(texture_levelbar, new Vector2((int)(j * 12)+335, y + 10), null,Color.White, 
+                    spriteBatch.Draw(texture_levelbar, new Vector2(j * 12+335, y + 10), null,Color.White, 
                         0f, Vector2.Zero, .3f, SpriteEffects.None, 0);
                 }
                 y += 130;

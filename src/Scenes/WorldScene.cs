@@ -365,7 +365,7 @@ namespace Scenes
             wnd_pausewind = new PauseWindow(theGame, theServiceProvide, this) { IsVisible = false, IsDoUpdate = false, IsEnabled = false };
             #endregion
 
-            ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+            Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
             {
                 player = new Player(theGame, this, world, new Vector2(200,570));
                 player.CreateTurrets();
@@ -866,7 +866,7 @@ namespace Scenes
                 loadwindow.IsVisible = false;
                 loadwindow.IsEnabled = false;
 
-                ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+                Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
                 {
                     // Stage letters A–E become 0–4 for the stage screen. Any other letter gives 0.
                     int act = 0;
@@ -933,7 +933,7 @@ namespace Scenes
                 loadwindow.IsVisible = false;
                 loadwindow.IsEnabled = false;
 
-                ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+                Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
                 {
                     int act = 0;
                     if (stageNo == "B") { act = 1; }
@@ -1006,7 +1006,7 @@ namespace Scenes
 
                     theGame.texture_hudcoin = theGame.engineContent.FindTexureByID("hud_coin");
                     theGame.texture_hudlevel = theGame.engineContent.FindTexureByID("hud_level");
-                    ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+                    Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
                     {
                         // The new scene is created on the UI thread after the worker has loaded
                         // the next stage's content.
@@ -1015,7 +1015,7 @@ namespace Scenes
                     });
                     GC.Collect();
                     // Queued after the scene, so the loader goes only once the scene is in the list.
-                    ((Android.App.Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() =>
+                    Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
                     {
                         loadwindow.IsVisible = false;
                         loadwindow.IsEnabled = false;
@@ -1583,8 +1583,8 @@ namespace Scenes
                 // Bullets shown are those left in the magazine, limited by remaining ammo unless
                 // Amount is -1 (unlimited). For example, FireCount 10 with 3 fired and Amount 5
                 // shows 5.
-                int fcnt = (int)player.Turret.turret.FireCount - player.Turret._firecnt;
-                int amt = (int)player.Turret.turret.Amount;
+                int fcnt = player.Turret.turret.FireCount - player.Turret._firecnt;
+                int amt = player.Turret.turret.Amount;
                 if (amt != -1 && amt < fcnt)
                     fcnt = amt;
                 for (int i = 0; i < fcnt; i++)

@@ -55,7 +55,7 @@ namespace Scenes.Shop
 
             
 
-            ((Button)FindButtonByID("btnClose")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btnClose").OnClick += delegate(object s, EventArgs e)
             {
                 // Only a BaseWindow stored in Data is reactivated. A null or any other value is
                 // ignored, and the window still closes.

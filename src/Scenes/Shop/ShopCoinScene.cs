@@ -60,7 +60,7 @@ namespace Scenes.Shop
 
             
 
-            ((Button)FindButtonByID("btnClose")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btnClose").OnClick += delegate(object s, EventArgs e)
             {
                 // Only a BaseWindow stored in Data is reactivated. Any other value is ignored.
                 if ((Data != null) && (Data is BaseWindow))
@@ -105,22 +105,22 @@ namespace Scenes.Shop
                                 new Rectangle(0, 0, 110, 90), 0.7f, Color.White, Color.Black, Alignment.Center, false, csnd, true, 0.96f) { IsEnabled = false, IsZoomAnim = true, IsZoomNoOrigin = true });
 
 
-            ((Button)FindButtonByID("btn1")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btn1").OnClick += delegate(object s, EventArgs e)
             {
                 ((Activity)theGame.activity).inAppHelper.PurchaseProduct(Convert.ToInt32(((Button)s).Data2));
             };
 
-            ((Button)FindButtonByID("btn2")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btn2").OnClick += delegate(object s, EventArgs e)
             {
                 ((Activity)theGame.activity).inAppHelper.PurchaseProduct(Convert.ToInt32(((Button)s).Data2));
             };
 
-            ((Button)FindButtonByID("btn3")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btn3").OnClick += delegate(object s, EventArgs e)
             {
                 ((Activity)theGame.activity).inAppHelper.PurchaseProduct(Convert.ToInt32(((Button)s).Data2));
             };
 
-            ((Button)FindButtonByID("btn4")).OnClick += delegate(object s, EventArgs e)
+            FindButtonByID("btn4").OnClick += delegate(object s, EventArgs e)
             {
                 ((Activity)theGame.activity).inAppHelper.PurchaseProduct(Convert.ToInt32(((Button)s).Data2));
             };
@@ -156,31 +156,31 @@ namespace Scenes.Shop
                             // texture is rebuilt for the new caption.
                             if (((Activity)theGame.activity).inAppHelper._products[i].ProductId.IndexOf("exterminatorgamecoins1") != -1)
                             {
-                                ((Button)FindButtonByID("btn1")).Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
-                                ((Button)FindButtonByID("btn1")).Data2 = i;
-                                ((Button)FindButtonByID("btn1")).PrepareTexture();
-                                ((Button)FindButtonByID("btn1")).IsEnabled = true;
+                                FindButtonByID("btn1").Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
+                                FindButtonByID("btn1").Data2 = i;
+                                FindButtonByID("btn1").PrepareTexture();
+                                FindButtonByID("btn1").IsEnabled = true;
                             }
                             else if (((Activity)theGame.activity).inAppHelper._products[i].ProductId.IndexOf("exterminatorgamecoins2") != -1)
                             {
-                                ((Button)FindButtonByID("btn2")).Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
-                                ((Button)FindButtonByID("btn2")).Data2 = i;
-                                ((Button)FindButtonByID("btn2")).PrepareTexture();
-                                ((Button)FindButtonByID("btn2")).IsEnabled = true;
+                                FindButtonByID("btn2").Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
+                                FindButtonByID("btn2").Data2 = i;
+                                FindButtonByID("btn2").PrepareTexture();
+                                FindButtonByID("btn2").IsEnabled = true;
                             }
                             else if (((Activity)theGame.activity).inAppHelper._products[i].ProductId.IndexOf("exterminatorgamecoins3") != -1)
                             {
-                                ((Button)FindButtonByID("btn3")).Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
-                                ((Button)FindButtonByID("btn3")).Data2 = i;
-                                ((Button)FindButtonByID("btn3")).PrepareTexture();
-                                ((Button)FindButtonByID("btn3")).IsEnabled = true;
+                                FindButtonByID("btn3").Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
+                                FindButtonByID("btn3").Data2 = i;
+                                FindButtonByID("btn3").PrepareTexture();
+                                FindButtonByID("btn3").IsEnabled = true;
                             }
                             else if (((Activity)theGame.activity).inAppHelper._products[i].ProductId.IndexOf("exterminatorgamecoins4") != -1)
                             {
-                                ((Button)FindButtonByID("btn4")).Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
-                                ((Button)FindButtonByID("btn4")).Data2 = i;
-                                ((Button)FindButtonByID("btn4")).PrepareTexture();
-                                ((Button)FindButtonByID("btn4")).IsEnabled = true;
+                                FindButtonByID("btn4").Caption = ((Activity)theGame.activity).inAppHelper._products[i].Price;
+                                FindButtonByID("btn4").Data2 = i;
+                                FindButtonByID("btn4").PrepareTexture();
+                                FindButtonByID("btn4").IsEnabled = true;
                             }
                         }
                     }

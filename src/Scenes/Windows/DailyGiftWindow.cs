@@ -188,7 +188,7 @@ namespace Scenes.Windows
             theGame.PlaySound(theGame.engineContent.FindSoundById("snd_cash").SoundEffect);
             // A centre origin makes the coin scale around its middle.
             this.originItemEarned = new Vector2(this.itemEarnedTexture.Width / 2f, this.itemEarnedTexture.Height / 2f);
-            this.sa_ItemEarned.OnAnimationComplete -= (EventHandler)delegate(object s, EventArgs e)
+            this.sa_ItemEarned.OnAnimationComplete -= delegate(object s, EventArgs e)
             {
                 return;
             };
