@@ -119,7 +119,7 @@ namespace Engine.Window
 					{
 						if ((UIComponents[k] as Button).IsVisible && (UIComponents[k] as Button).IsEnabled)
 						{
-							(UIComponents[k] as Button).CheckHandleInput(touches[j].Position);
+							(UIComponents[k] as Button).CheckHandleInput(touchLocation.Position);
 						}
 					}
 				}

@@ -32,8 +32,8 @@ namespace Engine.Window
 		private Vector2 spinnerPosition = new Vector2(210f, 300f);
 
 		/// <summary>
-		/// Text band 40 pixels high at y 390 across the 480-wide screen. textShadowBounds is the same band moved
-		/// one pixel right and down for the shadow.
+		/// Text band 40 pixels high at y 390 across the 480-wide screen. textShadowBounds is the
+		/// same band moved one pixel right and down for the shadow.
 		/// </summary>
 		private Rectangle textBounds = new Rectangle(0, 390, 480, 40);
 
